@@ -1,0 +1,9 @@
+public enum AudioPrefabsType
+    {
+        /// <summary>
+        /// Audio prefab handling kinds.
+        /// </summary>
+        None,
+        Destory,
+
+    }

@@ -1,0 +1,9 @@
+public enum AudioSourceType
+    {
+        /// <summary>
+        /// Which audio channel a source belongs to.
+        /// </summary>
+        None,
+        BGM,
+        Effect
+    }

@@ -1,0 +1,45 @@
+namespace UnityStandardAssets.ImageEffects
+{
+    public enum TweakMode34
+    {
+        /// <summary>
+        /// Explicit values keep serialized settings stable.
+        /// </summary>
+        Basic = 0,
+        Complex = 1
+    }
+
+    public enum HDRBloomMode
+    {
+        Auto = 0,
+        On = 1,
+        Off = 2
+    }
+
+    public enum BloomScreenBlendMode
+    {
+        Screen = 0,
+        Add = 1
+    }
+
+    public enum LensflareStyle34
+    {
+        Ghosting = 0,
+        Anamorphic = 1,
+        Combined = 2
+    }
+
+    public enum AAMode
+    {
+        /// <summary>
+        /// Explicit numbers pin each mode to a stored value; reordering would remap saved settings.
+        /// </summary>
+        FXAA2 = 0,
+        FXAA3Console = 1,
+        FXAA1PresetA = 2,
+        FXAA1PresetB = 3,
+        NFAA = 4,
+        SSAA = 5,
+        DLAA = 6
+    }
+}
