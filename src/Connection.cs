@@ -3,7 +3,6 @@ using System.Net.Sockets;
 using System.Linq;
 using UnityEngine;
 using System.Timers;
-using SMGameWorld;
 
 /// <summary>
 /// Holds one TCP link to the server. Each message on the wire is a 4-byte length prefix in

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System;
 using UnityEngine;
-using CodeControl;
+using FairyGUI;
 /// <summary>
 /// 创建登录界面
 /// </summary>

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Timers;
 using UnityEngine;
-using UnityEngine.Serialization;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 

@@ -1,7 +1,6 @@
 using FairyGUI;
 using UnityEngine;
 using System.Text.RegularExpressions;
-using CodeControl;
 
 /// <summary>
 ///登录界面逻辑 
@@ -23,8 +22,8 @@ public class LoginScene : MonoBehaviour
 	private bool _IsEnter3v3 = true;
 	private float _Version = 0.4f;
 	//服务器地址和端口
-	private string _Host = "203.0.113.10";
-	private int _Port = 6688;
+	public string _Host = "203.0.113.10";
+	public int _Port = 6688;
 
 	private void Start()
 	{

@@ -17,7 +17,7 @@ public class Msg
     }
 
 
-    public Msg(string key, object[] value)
+    public Msg(string key, params object[] value)
     {
         this.Key = key;
         this.Value = value;

@@ -64,7 +64,7 @@ public class NewPlayerEatItem : MonoBehaviour
             GameObject obj = GameObject.Instantiate(PrefableManager._Instance.LoadPrefabsUI("StatePanel"));
             _SPM = obj.GetComponent<StatePanelManager>();
             _SPM._This.SetPosition(Screen.width / 2 + 160, 15, 0);
-            _SPM.SetType("StatesIcon/SUp_ItemEatSpeedUp", 20f);
+            _SPM.SetType("StatesIcon/SUp_ItemEatSpeedUp", 20f, false);
         }
         // Only one countdown runs at a time. A pickup during a boost just refills _KeepTime, so
         // _MoveSpeed goes up by 1 at most.

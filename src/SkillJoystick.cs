@@ -108,8 +108,8 @@ public class SkillJoystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
 	}
 
     /// <summary>
-    /// Sets the look and radius from the SkillArea type; any value not listed is handled like
-    /// Common.
+    /// Sets the look and radius from the SkillArea type; any value not listed gets the default
+    /// look.
     /// </summary>
     private void SwitchSkillType()
     {
@@ -117,7 +117,6 @@ public class SkillJoystick : MonoBehaviour, IPointerDownHandler, IPointerUpHandl
         {
                 case SkillAreaType.None:
                 break;
-                case SkillAreaType.Common:
                 default:
                 _Color = Color.white;
                 _Color.a = 100;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using FairyGUI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using DG.Tweening.Plugins.Core.PathCore;
 
 /// <summary>
 /// 单机玩法枪的生成控制

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using FairyGUI;
+using UnityEngine;
 using Xunit;
 
 // The wire layer as the server feeds it: ProtocolBytes fields, Connection framing, MsgDistribution dispatch.
@@ -51,6 +53,19 @@ public class ProtocolTests
     [Fact]
     public void ConnectionSplitsJoinedAndPartialFramesAndStopsOnABadLength()
     {
+        // The receive loop's error path shows a tip, so the tip prefab and its manager are set up first.
+        EngineHost.Reset();
+        GameObject tipPanel;
+        using (EngineHost.AssetScope())
+        {
+            tipPanel = new GameObject("TipUIPanel");
+            tipPanel.AddComponent<UIPanel>();
+            tipPanel.AddComponent<TipPanelManager>();
+        }
+        EngineHost.RegisterResource("Prefabs/UIPanel/TipUIPanel", tipPanel);
+        new GameObject("PrefableManager").AddComponent<PrefableManager>();
+        new GameObject("TipManager").AddComponent<TipManager>();
+        EngineHost.Step(0.02f);
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         Connection conn = new Connection();
@@ -91,6 +106,7 @@ public class ProtocolTests
             server.Send(Frame(Message("B", 4)));
             Thread.Sleep(200);
             Assert.Equal(3, Pump(conn, seen));
+            Assert.Equal(Connection.Status.None, conn._Status);
         }
         conn.Close();
         listener.Stop();

@@ -1,9 +1,0 @@
-public enum AudioPrefabsType
-    {
-        /// <summary>
-        /// Audio prefab handling kinds.
-        /// </summary>
-        None,
-        Destory,
-
-    }

@@ -1,0 +1,124 @@
+// Plain stand-in of FairyGUI (GList, ScrollPane) written for this project: no rendering; editor-made UI packages are not rebuilt.
+using System;
+
+namespace FairyGUI
+{
+    public delegate void ListItemRenderer(int index, GObject item);
+
+    /// <summary>
+    /// A list. Setting numItems keeps exactly that many item children (placeholders named "item&lt;i&gt;" that take
+    /// the type the renderer first casts them to), lays them out in one row and calls itemRenderer for every
+    /// index. Every item is a child (child index = item index). A list is three default items (300) wide.
+    /// Clicking an item (item.onClick.Call()) scrolls it into view if scrollItemToViewOnClick, then fires
+    /// onClickItem with the item as data. In loop mode the items repeat: GetChildAt wraps and scrolling has no end.
+    /// </summary>
+    public class GList : GComponent
+    {
+        public ListItemRenderer itemRenderer;
+        public bool scrollItemToViewOnClick = true;
+        public EventListener onClickItem { get; private set; }
+        public bool isVirtual { get; private set; }
+        public bool loop { get; private set; }
+
+        public GList()
+        {
+            onClickItem = new EventListener(this);
+            width = 300;
+        }
+
+        public void SetVirtual() { isVirtual = true; }
+        public void SetVirtualAndLoop() { isVirtual = true; loop = true; }
+
+        public int numItems
+        {
+            get { return _children.Count; }
+            set
+            {
+                if (value < 0) value = 0;
+                while (_children.Count > value)
+                {
+                    _children[_children.Count - 1].parent = null;
+                    _children.RemoveAt(_children.Count - 1);
+                }
+                while (_children.Count < value)
+                {
+                    var item = new GObject { name = "item" + _children.Count, _placeholder = true };
+                    item.onClick.Add(() => ClickItem(item.current));
+                    AddChild(item);
+                }
+                Layout();
+                if (itemRenderer != null)
+                    for (int i = 0; i < _children.Count; i++) itemRenderer(i, _children[i]);
+                Layout();
+            }
+        }
+
+        public int ChildIndexToItemIndex(int index) { return index; }
+        public int ItemIndexToChildIndex(int index) { return index; }
+
+        public override GObject GetChildAt(int index)
+        {
+            int n = _children.Count;
+            if (loop && n > 0) index = ((index % n) + n) % n;
+            return base.GetChildAt(index);
+        }
+
+        /// <summary>Scrolls so the item is the first one shown (the scroll position is kept in range unless looping).</summary>
+        public void ScrollToView(int index, bool ani = false)
+        {
+            GObject item = GetChildAt(index);
+            scrollPane.posX = item.x;
+        }
+
+        void ClickItem(GObject item)
+        {
+            if (item.parent != this) return;
+            if (scrollItemToViewOnClick) ScrollToView(_children.IndexOf(item));
+            onClickItem.Call(item);
+        }
+
+        void Layout()
+        {
+            float px = 0;
+            foreach (GObject c in _children) { c.x = px; c.y = 0; px += c.width; }
+        }
+    }
+
+    /// <summary>Scroll positions kept as numbers; onScroll fires when a position changes.</summary>
+    public class ScrollPane
+    {
+        float _posX, _posY;
+
+        public GComponent owner { get; internal set; }
+        public float scrollStep = 25;
+        public EventListener onScroll { get; private set; }
+
+        public ScrollPane(GComponent owner) { this.owner = owner; onScroll = new EventListener(this); }
+
+        public float contentWidth { get { float w = 0; foreach (GObject c in owner.Children) w = Math.Max(w, c.x + c.width); return w; } }
+        public float contentHeight { get { float h = 0; foreach (GObject c in owner.Children) h = Math.Max(h, c.y + c.height); return h; } }
+        bool loop { get { return owner is GList l && l.loop; } }
+
+        public float posX { get { return _posX; } set { Move(value, _posY); } }
+        public float posY { get { return _posY; } set { Move(_posX, value); } }
+        public float percX { get { float r = contentWidth - owner.width; return r > 0 ? _posX / r : 0; } set { SetPercX(value, false); } }
+        public float percY { get { float r = contentHeight - owner.height; return r > 0 ? _posY / r : 0; } set { SetPercY(value, false); } }
+
+        public void SetPercX(float value, bool ani) { Move(value * Math.Max(0, contentWidth - owner.width), _posY); }
+        public void SetPercY(float value, bool ani) { Move(_posX, value * Math.Max(0, contentHeight - owner.height)); }
+        public void ScrollLeft(float ratio = 1, bool ani = false) { Move(_posX - scrollStep * ratio, _posY); }
+        public void ScrollRight(float ratio = 1, bool ani = false) { Move(_posX + scrollStep * ratio, _posY); }
+
+        void Move(float nx, float ny)
+        {
+            if (!loop)
+            {
+                nx = Math.Max(0, Math.Min(nx, contentWidth - owner.width));
+                ny = Math.Max(0, Math.Min(ny, contentHeight - owner.height));
+            }
+            if (nx == _posX && ny == _posY) return;
+            _posX = nx; _posY = ny;
+            onScroll.Call();
+        }
+    }
+}
