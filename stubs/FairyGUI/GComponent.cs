@@ -58,7 +58,6 @@ namespace FairyGUI
 
         public ScrollPane scrollPane { get { return _scrollPane ?? (_scrollPane = new ScrollPane(this)); } }
         public float viewWidth { get { return width; } set { width = value; } }
-        public float viewHeight { get { return height; } set { height = value; } }
 
         internal GObject AddChild(GObject child)
         {
@@ -99,7 +98,6 @@ namespace FairyGUI
         public string name { get; private set; }
         public GComponent parent { get; internal set; }
         public EventListener onChanged { get; private set; }
-        public int previsousIndex { get; private set; }
 
         public Controller(string name, GComponent parent)
         {
@@ -118,7 +116,6 @@ namespace FairyGUI
             {
                 while (value >= _pages.Count) _pages.Add(_pages.Count.ToString());
                 if (value == _selectedIndex) return;
-                previsousIndex = _selectedIndex;
                 _selectedIndex = value;
                 onChanged.Call();
             }
@@ -153,6 +150,5 @@ namespace FairyGUI
             playing = false;
             if (onComplete != null) onComplete();
         }
-        public void Stop() { playing = false; }
     }
 }

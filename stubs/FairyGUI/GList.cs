@@ -9,13 +9,13 @@ namespace FairyGUI
     /// A list. Setting numItems keeps exactly that many item children (placeholders named "item&lt;i&gt;" that take
     /// the type the renderer first casts them to), lays them out in one row and calls itemRenderer for every
     /// index. Every item is a child (child index = item index). A list is three default items (300) wide.
-    /// Clicking an item (item.onClick.Call()) scrolls it into view if scrollItemToViewOnClick, then fires
-    /// onClickItem with the item as data. In loop mode the items repeat: GetChildAt wraps and scrolling has no end.
+    /// A click on an item is the host's to report: onClickItem.Call(item) (an item's own onClick does not fire
+    /// it). In loop mode the items repeat: GetChildAt wraps and scrolling has no end.
     /// </summary>
     public class GList : GComponent
     {
         public ListItemRenderer itemRenderer;
-        public bool scrollItemToViewOnClick = true;
+        public bool scrollItemToViewOnClick = true; // kept only: clicks are the host's to report
         public EventListener onClickItem { get; private set; }
         public bool isVirtual { get; private set; }
         public bool loop { get; private set; }
@@ -23,7 +23,7 @@ namespace FairyGUI
         public GList()
         {
             onClickItem = new EventListener(this);
-            width = 300;
+            _width = 300;
         }
 
         public void SetVirtual() { isVirtual = true; }
@@ -42,9 +42,7 @@ namespace FairyGUI
                 }
                 while (_children.Count < value)
                 {
-                    var item = new GObject { name = "item" + _children.Count, _placeholder = true };
-                    item.onClick.Add(() => ClickItem(item.current));
-                    AddChild(item);
+                    AddChild(new GObject { name = "item" + _children.Count, _placeholder = true });
                 }
                 Layout();
                 if (itemRenderer != null)
@@ -68,13 +66,6 @@ namespace FairyGUI
         {
             GObject item = GetChildAt(index);
             scrollPane.posX = item.x;
-        }
-
-        void ClickItem(GObject item)
-        {
-            if (item.parent != this) return;
-            if (scrollItemToViewOnClick) ScrollToView(_children.IndexOf(item));
-            onClickItem.Call(item);
         }
 
         void Layout()
@@ -101,8 +92,6 @@ namespace FairyGUI
 
         public float posX { get { return _posX; } set { Move(value, _posY); } }
         public float posY { get { return _posY; } set { Move(_posX, value); } }
-        public float percX { get { float r = contentWidth - owner.width; return r > 0 ? _posX / r : 0; } set { SetPercX(value, false); } }
-        public float percY { get { float r = contentHeight - owner.height; return r > 0 ? _posY / r : 0; } set { SetPercY(value, false); } }
 
         public void SetPercX(float value, bool ani) { Move(value * Math.Max(0, contentWidth - owner.width), _posY); }
         public void SetPercY(float value, bool ani) { Move(_posX, value * Math.Max(0, contentHeight - owner.height)); }

@@ -22,7 +22,6 @@ namespace FairyGUI
 
         public EventListener(object owner) { this.owner = owner; }
 
-        public bool isEmpty { get { return _callbacks.Count == 0; } }
         public void Add(EventCallback0 callback) { if (callback != null) _callbacks.Add(callback); }
         public void Add(EventCallback1 callback) { if (callback != null) _callbacks.Add(callback); }
         public void Remove(EventCallback0 callback) { _callbacks.Remove(callback); }
@@ -59,7 +58,8 @@ namespace FairyGUI
         public object data;
         public bool visible = true;
         public float x, y, z;
-        public float width = 100, height = 100;
+        internal float _width = 100, _height = 100;
+        bool _sized;
         public float scaleX = 1, scaleY = 1;
         public float rotation;
         protected string _text = string.Empty;
@@ -79,6 +79,9 @@ namespace FairyGUI
             onTouchBegin = new EventListener(this);
             onTouchEnd = new EventListener(this);
         }
+
+        public float width { get { return _width; } set { _width = value; _sized = true; } }
+        public float height { get { return _height; } set { _height = value; _sized = true; } }
 
         public virtual string text { get { return _text; } set { _text = value ?? string.Empty; } }
         public virtual string icon { get { return _icon; } set { _icon = value; } }
@@ -124,7 +127,8 @@ namespace FairyGUI
         protected virtual void TakeOver(GObject old)
         {
             name = old.name; data = old.data; visible = old.visible;
-            x = old.x; y = old.y; z = old.z; width = old.width; height = old.height;
+            x = old.x; y = old.y; z = old.z;
+            if (old._sized) SetSize(old._width, old._height); // else the new type keeps its own default size
             scaleX = old.scaleX; scaleY = old.scaleY; rotation = old.rotation;
             _text = old._text; _icon = old._icon; _placeholder = true;
             onClick.CopyFrom(old.onClick); onTouchBegin.CopyFrom(old.onTouchBegin); onTouchEnd.CopyFrom(old.onTouchEnd);

@@ -1,4 +1,5 @@
 // Plain stand-in of FairyGUI (buttons, labels, text, loaders, bars) written for this project: no rendering; editor-made UI packages are not rebuilt.
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace FairyGUI
@@ -6,11 +7,15 @@ namespace FairyGUI
     public enum ButtonMode { Common, Check, Radio }
 
     /// <summary>
-    /// A button. Its mode comes from the editor, so it is Common (a click leaves selected alone) unless the
-    /// host sets Check (a click toggles selected) or Radio (a click selects), before onClick's other callbacks run.
+    /// A button. Its mode is package data: Common (a click leaves selected alone) unless ModesByName gives its
+    /// name another mode or the host sets it: Check (a click toggles selected), Radio (a click selects). The
+    /// switch happens in onClick before the callbacks that code added.
     /// </summary>
     public class GButton : GComponent
     {
+        /// <summary>Host entry point: the mode the editor gave the buttons of these names.</summary>
+        public static readonly Dictionary<string, ButtonMode> ModesByName = new Dictionary<string, ButtonMode>();
+
         public bool selected;
         public ButtonMode mode = ButtonMode.Common;
 
@@ -24,6 +29,12 @@ namespace FairyGUI
         }
 
         public string title { get { return text; } set { text = value; } }
+
+        protected override void TakeOver(GObject old)
+        {
+            base.TakeOver(old);
+            if (ModesByName.TryGetValue(name, out ButtonMode m)) mode = m;
+        }
     }
 
     public class GLabel : GComponent
