@@ -89,7 +89,8 @@ namespace UnityEngine
         {
             foreach (var go in Engine.Subtree(gameObject_))
             {
-                if (!go.activeInHierarchy) continue;
+                // The object it is called on is always searched; its children only while active.
+                if (go != gameObject_ && !go.activeInHierarchy) continue;
                 foreach (var c in go.components) if (!c.destroyed && c is T t) return t;
             }
             return default(T);
