@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class Prefabs
+    public static partial class Prefabs
     {
         /// <summary>Resources paths registered by the last RegisterAll.</summary>
         public static readonly HashSet<string> Registered = new HashSet<string>();

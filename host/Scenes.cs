@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace Host
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string Logo = "LogoScene";
         public const string Login = "SceneLogin";
