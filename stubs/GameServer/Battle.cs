@@ -15,7 +15,8 @@
 //   FightResult (push, modes 2 and 3): i winnerTeam, when every fighter of one team is down at once; wins/losses are counted.
 //   OneToOneRoleDie (mode 1, to every member): s deadId, i bestTimeMs, i otherWins, i ownWins, i membersLeft (>= 2 allows replay).
 //   OneAgainGame: when every member asked, the match restarts (clock from 0, all alive) and OneAgainGame, i 0 is pushed.
-//   LeaveFirght / LeaveOneFirght -> name, s id, i 0; the player leaves room and match; the others get RoleDie, s id if it was alive.
+//   LeaveFirght / LeaveOneFirght -> name, s id, i 0; the player leaves room and match; the others get RoleDie, s id if it was alive
+//       and the result is not out yet.
 using System;
 using System.Collections.Generic;
 
@@ -210,6 +211,7 @@ namespace GameServer
             Match m = room == null ? null : room.Match;
             if (m == null) return;
             m.Again.Remove(a);
+            if (m.Winner != 0) return;                  // the result is out: leaving it kills no one
             if (!SetDead(m, a.Name, true)) return;
             MsgWriter w = new MsgWriter("RoleDie").Str(a.Name);
             foreach (Account member in room.Members) if (member != a) Send(member, w);
