@@ -315,7 +315,7 @@ namespace Host
             }
             NewPlayer np = UnityEngine.Object.FindObjectOfType<NewPlayer>();
             if (np != null) sb.Append(" | hp ").Append(np._PlayerHp.ToString("0.##", Inv));
-            sb.Append('\n');
+            sb.Append('\n').Append(Scenes.AvatarText());
             foreach (UIPanel p in Panels())
             {
                 string name = PanelName(p);

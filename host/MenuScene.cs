@@ -1,0 +1,42 @@
+// The main menu stage's part of Unity's data: a stand-in NewPlayerScene until the tutorial's builder
+// replaces it, and the menu avatar's outfit for `show`.
+using System.Text;
+using UnityEngine;
+
+namespace Host
+{
+    public static partial class Scenes
+    {
+        public const string NewPlayer = "NewPlayerScene";
+
+        /// <summary>
+        /// An empty NewPlayerScene, registered before every other scene so that the tutorial's own builder,
+        /// registered under the same name afterwards, replaces it.
+        /// </summary>
+        static void RegisterNewPlayerPlaceholder()
+        {
+            EngineHost.RegisterScene(NewPlayer, () => { });
+        }
+
+        /// <summary>The visible menu avatars' outfits, one line each ("" when none is shown).</summary>
+        public static string AvatarText()
+        {
+            StringBuilder sb = new StringBuilder();
+            MainMneuUIManager m = MainMneuUIManager._Instance;
+            if (m == null || m._Player == null) return "";
+            foreach (GameObject p in m._Player)
+            {
+                if (p == null || !p.activeInHierarchy) continue;
+                PlayerOptions po = p.GetComponentInChildren<PlayerOptions>();
+                PlayerParts pp = po._PlayerParts;
+                sb.Append("avatar ").Append(p.name).Append(": skin ").Append(Mat(po._Skin)).Append(", face ").Append(Mat(po._Face))
+                  .Append(", weapon ").Append(Part(pp._Weapon)).Append(", hair ").Append(Part(pp._Hair)).Append(", hat ").Append(Part(pp._Hat))
+                  .Append(", back ").Append(Part(pp._BackAcc)).Append(", overhead ").Append(Part(pp._OverHeadAcc)).Append('\n');
+            }
+            return sb.ToString();
+        }
+
+        static string Mat(Renderer r) { return r != null && r.material != null ? r.material.name : "-"; }
+        static string Part(GameObject g) { return g != null ? g.name.Split('(')[0] : "-"; }
+    }
+}
