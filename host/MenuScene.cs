@@ -1,10 +1,24 @@
-// The main menu stage's part of Unity's data: a stand-in NewPlayerScene until the tutorial's builder
-// replaces it, and the menu avatar's outfit for `show`.
+// The main menu stage's part of Unity's data: the wardrobe's outfit-slot radio group (UI package data),
+// a stand-in NewPlayerScene until the tutorial's builder replaces it, and the menu avatar's outfit for `show`.
+using System.Collections.Generic;
 using System.Text;
+using FairyGUI;
 using UnityEngine;
 
 namespace Host
 {
+    public static partial class Prefabs
+    {
+        /// <summary>
+        /// ClothPanel's SuitBtn_0..2 form a radio group on controller SuitBtnGround: page 0 is the worn outfit
+        /// (ClothPanelManager.ReSetPanel selects it on opening), the buttons select the three saved suits, pages 1..3.
+        /// </summary>
+        static void RegisterMenu()
+        {
+            for (int i = 0; i < 3; i++) GButton.PagesByName["SuitBtn_" + i] = new KeyValuePair<string, int>("SuitBtnGround", i + 1);
+        }
+    }
+
     public static partial class Scenes
     {
         public const string NewPlayer = "NewPlayerScene";

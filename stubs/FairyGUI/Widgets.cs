@@ -15,6 +15,9 @@ namespace FairyGUI
     {
         /// <summary>Host entry point: the mode the editor gave the buttons of these names.</summary>
         public static readonly Dictionary<string, ButtonMode> ModesByName = new Dictionary<string, ButtonMode>();
+        /// <summary>Host entry point: the editor's related controller of the buttons of these names: a click selects
+        /// page Value of the parent's controller Key (before the callbacks that code added), as a radio group does.</summary>
+        public static readonly Dictionary<string, KeyValuePair<string, int>> PagesByName = new Dictionary<string, KeyValuePair<string, int>>();
 
         public bool selected;
         public ButtonMode mode = ButtonMode.Common;
@@ -25,6 +28,7 @@ namespace FairyGUI
             {
                 if (mode == ButtonMode.Check) selected = !selected;
                 else if (mode == ButtonMode.Radio) selected = true;
+                if (parent != null && PagesByName.TryGetValue(name, out KeyValuePair<string, int> p)) parent.GetController(p.Key).selectedIndex = p.Value;
             });
         }
 
