@@ -28,6 +28,7 @@ namespace Host
                 RegisterOther();
                 RegisterAudio();
                 RegisterCloth();
+                RegisterTutorial();
             }
         }
 
