@@ -1,5 +1,5 @@
 // The main menu stage's part of Unity's data: the wardrobe's outfit-slot radio group (UI package data),
-// a stand-in NewPlayerScene until the tutorial's builder replaces it, and the menu avatar's outfit for `show`.
+// and the menu avatar's outfit for `show`.
 using System.Collections.Generic;
 using System.Text;
 using FairyGUI;
@@ -21,17 +21,6 @@ namespace Host
 
     public static partial class Scenes
     {
-        public const string NewPlayer = "NewPlayerScene";
-
-        /// <summary>
-        /// An empty NewPlayerScene, registered before every other scene so that the tutorial's own builder,
-        /// registered under the same name afterwards, replaces it.
-        /// </summary>
-        static void RegisterNewPlayerPlaceholder()
-        {
-            EngineHost.RegisterScene(NewPlayer, () => { });
-        }
-
         /// <summary>The visible menu avatars' outfits, one line each ("" when none is shown).</summary>
         public static string AvatarText()
         {

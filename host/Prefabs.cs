@@ -29,6 +29,7 @@ namespace Host
                 RegisterAudio();
                 RegisterCloth();
                 RegisterMenu();
+                RegisterTutorial();
             }
         }
 
