@@ -25,6 +25,7 @@ namespace Host
             using (EngineHost.AssetScope())
             {
                 RegisterUI();
+                RegisterRoom();
                 RegisterOther();
                 RegisterAudio();
                 RegisterCloth();

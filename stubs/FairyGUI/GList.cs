@@ -10,7 +10,8 @@ namespace FairyGUI
     /// the type the renderer first casts them to), lays them out in one row and calls itemRenderer for every
     /// index. Every item is a child (child index = item index). A list is three default items (300) wide.
     /// A click on an item is the host's to report: onClickItem.Call(item) (an item's own onClick does not fire
-    /// it). In loop mode the items repeat: GetChildAt wraps and scrolling has no end.
+    /// it). In loop mode the items repeat: GetChildAt wraps, scrolling has no end and
+    /// each item is laid out in the round around the view.
     /// </summary>
     public class GList : GComponent
     {
@@ -68,10 +69,14 @@ namespace FairyGUI
             scrollPane.posX = item.x;
         }
 
-        void Layout()
+        /// <summary>One row; a looping list repeats its items without end, so each item stands in the round that
+        /// begins one item left of the view (the items around the view are the ones shown).</summary>
+        internal void Layout()
         {
             float px = 0;
             foreach (GObject c in _children) { c.x = px; c.y = 0; px += c.width; }
+            if (!loop || px <= 0) return;
+            foreach (GObject c in _children) c.x += (float)Math.Ceiling((scrollPane.posX - c.width - c.x) / px) * px;
         }
     }
 
@@ -107,6 +112,7 @@ namespace FairyGUI
             }
             if (nx == _posX && ny == _posY) return;
             _posX = nx; _posY = ny;
+            if (loop) ((GList)owner).Layout();
             onScroll.Call();
         }
     }

@@ -16,8 +16,14 @@ namespace FairyGUI
         /// <summary>Host entry point: the mode the editor gave the buttons of these names.</summary>
         public static readonly Dictionary<string, ButtonMode> ModesByName = new Dictionary<string, ButtonMode>();
 
+        /// <summary>Host entry point: the controller (on the button's parent) and page that the editor linked a button of that name to.</summary>
+        public static readonly Dictionary<string, KeyValuePair<string, int>> PagesByName = new Dictionary<string, KeyValuePair<string, int>>();
+
         public bool selected;
         public ButtonMode mode = ButtonMode.Common;
+        /// <summary>As the editor's related controller: a click selects the page (before code's callbacks).</summary>
+        public Controller relatedController;
+        public int relatedPageIndex;
 
         public GButton()
         {
@@ -25,6 +31,7 @@ namespace FairyGUI
             {
                 if (mode == ButtonMode.Check) selected = !selected;
                 else if (mode == ButtonMode.Radio) selected = true;
+                if (relatedController != null) relatedController.selectedIndex = relatedPageIndex;
             });
         }
 
@@ -34,6 +41,11 @@ namespace FairyGUI
         {
             base.TakeOver(old);
             if (ModesByName.TryGetValue(name, out ButtonMode m)) mode = m;
+            if (PagesByName.TryGetValue(name, out KeyValuePair<string, int> p) && old.parent != null)
+            {
+                relatedController = old.parent.GetController(p.Key);
+                relatedPageIndex = p.Value;
+            }
         }
     }
 

@@ -205,11 +205,11 @@ namespace GameServer
             Send(s, new MsgWriter("BuyItem").Int(result));
         }
 
+        /// <summary>Uses one held unit; only a held item goes into the next battle (the client names its selection, held or not).</summary>
         static void UseItem(Account a, string item)
         {
             if (a == null) return;
-            a.LastItem = item;
-            if (item.Length > 0) a.Items.Remove(item);
+            a.LastItem = item.Length > 0 && a.Items.Remove(item) ? item : "";
         }
 
         /// <summary>SetPlayerTime, i ms (OneSample: keep the longest) or i ms, i score (solo: keep the best score and its time).</summary>
