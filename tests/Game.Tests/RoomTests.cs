@@ -11,7 +11,7 @@ using Xunit;
 public class RoomTests
 {
     [Fact]
-    public void PickingAWeaponAndAPartDressesTheAvatarAndTheLevelButtonsTellTheSkill()
+    public void AWeaponAPartAndASuitSlotDressTheAvatarAndTheLevelButtonsTellTheSkill()
     {
         GComponent room = OpenRoom(3, out _);
         PlayerParts parts = MainMneuUIManager._Instance._Player[0].GetComponent<PlayerOptions>()._PlayerParts;
@@ -27,6 +27,9 @@ public class RoomTests
         Harness.Run("click ChangeRole/PartBtn_1");
         Harness.Run("item ChangeRole/PartList 1");
         Assert.StartsWith("Hair_1", parts._Hair.name);
+        Harness.Run("click ChangeRole/RadioBtn_0");      // suit slot 1, never saved: the bare outfit, an empty hand
+        Assert.True(parts._Hair == null);
+        Assert.StartsWith("Empty_Weapon", parts._Weapon.name);
     }
 
     [Fact]
