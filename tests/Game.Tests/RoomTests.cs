@@ -84,6 +84,7 @@ public class RoomTests
             Assert.Equal(other.Name, team.GetChild("OtherName0").text);
             other.Next("Fight");
         }
+        QuitTheMatch(name);
     }
 
     [Fact]
@@ -112,6 +113,7 @@ public class RoomTests
         Assert.True(GameHost.StepUntil(() => room.GetChild("Room").asCom.GetChild("MyName0").text == name));
         Harness.Run("click ChangeRole/Room/StratButton");
         Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "SampleScene"));
+        QuitTheMatch(name);
     }
 
     [Fact]
@@ -131,6 +133,14 @@ public class RoomTests
         if (mode >= 0) Harness.Run("item MainMenuPanel/ModeList " + mode);
         GameHost.Wait(0.1);     // the panel's first frames: its Start, the carousel turns to the worn weapon
         return MainMneuUIManager._Instance._ChangeRole.GetComponent<UIPanel>().ui;
+    }
+
+    /// <summary>The placeholder battle scenes have no leave button: quitting (Logout) takes the player out of the
+    /// match, so its clock pushes stop reaching this test's connection once the next test opens a new one.</summary>
+    static void QuitTheMatch(string name)
+    {
+        Harness.Run("quit");
+        Assert.True(GameHost.StepUntil(() => Harness.Server.ReceivedFrom(name).Contains("Logout")));
     }
 
     static GComponent Row(GList rows, string nick)
