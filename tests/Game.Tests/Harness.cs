@@ -5,8 +5,8 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// One game server for the whole test run: the game's link (NetMgr._SrvConn) is static and outlives a
-// test, so every test talks to this one server, each with accounts of its own.
+// One game server for the whole test run, each test with accounts of its own. The game's link
+// (NetMgr._SrvConn) is static: each test's game gets a new one, as a new process of the game would.
 public static class Harness
 {
     static GameServer.Server _server;
@@ -29,6 +29,7 @@ public static class Harness
     public static void StartGame()
     {
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        NetMgr._SrvConn = new Connection();
         GameHost.Setup("127.0.0.1", Server.Port, prefs);
         Assert.True(GameHost.StepUntil(() => SceneName() == "SceneLogin" && Find("LoginCom") != null));
     }
@@ -86,7 +87,8 @@ public static class Harness
         Run("click LoginCom/LoginButton");
     }
 
-    /// <summary>A new account registered and logged in: the main menu is up.</summary>
+    /// <summary>A new account registered and logged in: the main menu is up and the inventory synced (the worn
+    /// outfit, the last of the four replies, has arrived).</summary>
     public static string StartLoggedIn()
     {
         StartGame();
@@ -94,7 +96,8 @@ public static class Harness
         Register(name, "pw1", "pw1");
         Assert.True(GameHost.StepUntil(() => Tip() == "注册成功！"));
         Login(name, "pw1");
-        Assert.True(GameHost.StepUntil(() => SceneName() == "MainMenu" && Find("MainMenuPanel") != null));
+        Assert.True(GameHost.StepUntil(() => SceneName() == "MainMenu" && Find("MainMenuPanel") != null
+            && ObjectsList._Instance._SuitCloth._SuitDefult.Count > 0));
         return name;
     }
 }

@@ -151,7 +151,7 @@ public class MenuTests
     {
         Harness.StartLoggedIn();
         Harness.Run("click MainMenuPanel/Btn_1");
-        Assert.True(GameHost.StepUntil(() => Avatar().Contains("weapon MachineGun_Weapon")));
+        Assert.Contains("weapon MachineGun_Weapon", Avatar());
         Harness.Run("click ClothPanel/SuitBtn_2");
         Assert.Equal(3, Harness.Find("ClothPanel").GetController("SuitBtnGround").selectedIndex);
         Assert.Contains("skin Cloth_01, face Face_10, weapon Empty_Weapon", Avatar());

@@ -102,11 +102,11 @@ public class ProtocolTests
 
             // A length past the buffer ends the receive loop: nothing after it is read.
             server.Send(System.BitConverter.GetBytes(5000));
-            Thread.Sleep(200);
+            WaitFor(() => conn._Status == Connection.Status.None);
+            Assert.Equal(Connection.Status.None, conn._Status);
             server.Send(Frame(Message("B", 4)));
             Thread.Sleep(200);
             Assert.Equal(3, Pump(conn, seen));
-            Assert.Equal(Connection.Status.None, conn._Status);
         }
         conn.Close();
         listener.Stop();

@@ -129,7 +129,6 @@ public class RoomTests
     static GComponent OpenRoom(int mode, out string name)
     {
         name = Harness.StartLoggedIn();
-        Assert.True(GameHost.StepUntil(() => ObjectsList._Instance._SuitCloth._SuitDefult.Count > 0));
         if (mode >= 0) Harness.Run("item MainMenuPanel/ModeList " + mode);
         GameHost.Wait(0.1);     // the panel's first frames: its Start, the carousel turns to the worn weapon
         return MainMneuUIManager._Instance._ChangeRole.GetComponent<UIPanel>().ui;
