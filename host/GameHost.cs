@@ -232,11 +232,25 @@ namespace Host
             GameObject go = GameObject.Find(objName);
             ETCJoystick joy = go != null ? go.GetComponent<ETCJoystick>() : null;
             if (joy == null) throw new HostError("no joystick '" + objName + "' in this scene");
-            if (xy.Length == 0) joy.HostRelease();
+            // The skill stick is also a UGUI pointer target (SkillJoystick): the thumb goes down, drags, lifts.
+            SkillJoystick skill = go.GetComponent<SkillJoystick>();
+            bool held = joy.IsHeld;
+            if (xy.Length == 0)
+            {
+                joy.HostRelease();
+                if (skill != null && held) skill.OnPointerUp(new UnityEngine.EventSystems.PointerEventData { position = go.transform.position });
+            }
             else
             {
                 string xs = FirstWord(xy, out string ys);
-                joy.HostMove((float)Number(xs), (float)Number(ys));
+                float x = (float)Number(xs), y = (float)Number(ys);
+                joy.HostMove(x, y);
+                if (skill != null)
+                {
+                    var e = new UnityEngine.EventSystems.PointerEventData { position = (Vector2)go.transform.position + new Vector2(x, y) * skill.outerCircleRadius };
+                    if (!held) skill.OnPointerDown(e);
+                    skill.OnDrag(e);
+                }
             }
             Frame();
             return "";

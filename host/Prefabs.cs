@@ -27,6 +27,7 @@ namespace Host
                 RegisterUI();
                 RegisterOther();
                 RegisterAudio();
+                RegisterBattle();
                 RegisterCloth();
             }
         }
@@ -226,16 +227,5 @@ namespace Host
             return go;
         }
 
-        /// <summary>
-        /// A weapon model as the menu avatars wear it: visual at child 0, "ImpactPos". The battle stage
-        /// replaces these with the full weapon prefabs (Weapon + AnimatorManager + Shoot script).
-        /// </summary>
-        public static void RegisterWeapon(string name)
-        {
-            GameObject go = new GameObject(name);
-            Child(go, "Mesh");
-            Child(go, "ImpactPos");
-            Register("Prefabs/Weapons/" + name, go);
-        }
     }
 }

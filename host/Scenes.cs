@@ -17,6 +17,7 @@ namespace Host
             EngineHost.RegisterScene(Logo, BuildLogoScene);
             EngineHost.RegisterScene(Login, BuildSceneLogin);
             EngineHost.RegisterScene(MainMenu, BuildMainMenu);
+            RegisterSolo();
         }
 
         /// <summary>

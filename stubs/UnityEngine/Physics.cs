@@ -9,6 +9,8 @@ namespace UnityEngine
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Vector3 center { get; set; }
+        static long _made;
+        internal readonly long Order = System.Threading.Interlocked.Increment(ref _made);
         internal bool Active { get { return enabled && !destroyed && gameObject.Live && gameObject.activeInHierarchy; } }
         internal Vector3 WorldCenter { get { return transform.TransformPointInternal(center); } }
         internal static float MaxAbs(Vector3 s) { return Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z))); }
@@ -91,13 +93,18 @@ namespace UnityEngine
                     if (c is Rigidbody rb && !rb.destroyed && !rb.isKinematic && rb.velocity.sqrMagnitude > 0f)
                         g.transform.position = g.transform.position + rb.velocity * dt;
 
+            // Each collider's world shape is read once per step; pairs are swept along x (only those whose x spans meet are tested).
             var cols = ActiveColliders();
+            var shapes = new List<Shape>(cols.Count);
+            foreach (var c in cols) shapes.Add(new Shape(c));
+            shapes.Sort((p, q) => p.MinX.CompareTo(q.MinX));
             var now = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < cols.Count; i++)
-                for (int j = i + 1; j < cols.Count; j++)
+            for (int i = 0; i < shapes.Count; i++)
+                for (int j = i + 1; j < shapes.Count && shapes[j].MinX <= shapes[i].MaxX; j++)
                 {
-                    var a = cols[i]; var b = cols[j];
-                    if (a.gameObject == b.gameObject || !Overlap(a, b)) continue;
+                    var a = shapes[i].C; var b = shapes[j].C;
+                    if (a.Order > b.Order) { var t = a; a = b; b = t; }  // one key per pair, whatever the sweep order
+                    if (a.gameObject == b.gameObject || !Overlap(shapes[i], shapes[j])) continue;
                     var body = Body(a);
                     if (body != null && body == Body(b)) continue; // colliders of one Rigidbody never meet
                     now.Add((a, b));
@@ -144,22 +151,36 @@ namespace UnityEngine
                 if (c is MonoBehaviour m && !m.destroyed) Engine.Call(m, msg, 1, new[] { arg });
         }
 
-        static bool Overlap(Collider a, Collider b)
+        // A collider's world shape at this step: centre, sphere radius or box half extents, and its x span.
+        sealed class Shape
         {
-            if (a.IsBox && b.IsBox)
+            internal readonly Collider C; internal readonly bool Box; internal readonly Vector3 Center, Half; internal readonly float R, MinX, MaxX;
+            internal Shape(Collider c)
             {
-                Vector3 d = a.WorldCenter - b.WorldCenter, ea = a.HalfExtents, eb = b.HalfExtents;
-                return Math.Abs(d.x) <= ea.x + eb.x && Math.Abs(d.y) <= ea.y + eb.y && Math.Abs(d.z) <= ea.z + eb.z;
+                C = c; Box = c.IsBox; Center = c.WorldCenter;
+                if (Box) Half = c.HalfExtents; else R = c.Radius;
+                float ex = Box ? Half.x : R;
+                MinX = Center.x - ex; MaxX = Center.x + ex;
             }
-            if (a.IsBox) return SphereBox(b.WorldCenter, b.Radius, a);
-            if (b.IsBox) return SphereBox(a.WorldCenter, a.Radius, b);
-            float r = a.Radius + b.Radius;
-            return (a.WorldCenter - b.WorldCenter).sqrMagnitude <= r * r;
         }
 
-        static bool SphereBox(Vector3 p, float r, Collider box)
+        static bool Overlap(Shape a, Shape b)
         {
-            Vector3 c = box.WorldCenter, e = box.HalfExtents;
+            if (a.Box && b.Box)
+            {
+                Vector3 d = a.Center - b.Center, ea = a.Half, eb = b.Half;
+                return Math.Abs(d.x) <= ea.x + eb.x && Math.Abs(d.y) <= ea.y + eb.y && Math.Abs(d.z) <= ea.z + eb.z;
+            }
+            if (a.Box) return SphereBox(b.Center, b.R, a.Center, a.Half);
+            if (b.Box) return SphereBox(a.Center, a.R, b.Center, b.Half);
+            float r = a.R + b.R;
+            return (a.Center - b.Center).sqrMagnitude <= r * r;
+        }
+
+        static bool SphereBox(Vector3 p, float r, Collider box) { return SphereBox(p, r, box.WorldCenter, box.HalfExtents); }
+
+        static bool SphereBox(Vector3 p, float r, Vector3 c, Vector3 e)
+        {
             var q = new Vector3(Math.Clamp(p.x, c.x - e.x, c.x + e.x), Math.Clamp(p.y, c.y - e.y, c.y + e.y), Math.Clamp(p.z, c.z - e.z, c.z + e.z));
             return (q - p).sqrMagnitude <= r * r;
         }
