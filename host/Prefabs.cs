@@ -226,6 +226,5 @@ namespace Host
             Child(go, "Mesh");
             return go;
         }
-
     }
 }

@@ -144,7 +144,7 @@ public class SoloTests
         Assert.Equal(Prefabs.SoloHp, p._PlayerHp);          // +3, up to the most
         Assert.Equal("", p._Item);
 
-        for (int i = 0; i < 6; i++) TurretShot(p, new Vector3(20, 0, -20 + i));
+        for (int i = 0; i < 6; i++) TurretShot(p, new Vector3(i % 2 == 0 ? 3 : -3, 0, -1 - i));   // flying past, in the cleared spot
         GameHost.Step();
         p.NetCreateItem("TItem_1", at, Vector3.zero);
         Assert.True(GameHost.StepUntil(() => p._Item == "TItem_1"));
@@ -160,8 +160,13 @@ public class SoloTests
     /// <summary>Grazes (bullets passing through the ring, not the body) raise the score; then hits until death.</summary>
     static void GrazeThenDie(Player p, int grazes)
     {
-        for (int i = 0; i < grazes; i++) TurretShot(p, new Vector3(1.05f, 0, -0.2f));
-        Assert.True(GameHost.StepUntil(() => p._MissRangeNum == grazes));
+        // Volleys of up to 20 in four lanes beside the body, inside the ring; the bullets in a lane follow each other.
+        while (p._MissRangeNum < grazes)
+        {
+            int done = p._MissRangeNum, n = System.Math.Min(20, grazes - done);
+            for (int i = 0; i < n; i++) TurretShot(p, new Vector3(new[] { -1.5f, -0.9f, 0.9f, 1.5f }[i % 4], 0, -0.6f * (i / 4)));
+            Assert.True(GameHost.StepUntil(() => p._MissRangeNum == done + n));
+        }
         while (p._PlayerHp > 0)
         {
             Assert.True(GameHost.StepUntil(() => !p._PlayerState._IsInvincible));
