@@ -28,6 +28,7 @@ namespace Host
                 RegisterRoom();
                 RegisterOther();
                 RegisterAudio();
+                RegisterBattle();
                 RegisterCloth();
                 RegisterMenu();
                 RegisterTutorial();
@@ -227,18 +228,6 @@ namespace Host
             GameObject go = new GameObject(name);
             Child(go, "Mesh");
             return go;
-        }
-
-        /// <summary>
-        /// A weapon model as the menu avatars wear it: visual at child 0, "ImpactPos". The battle stage
-        /// replaces these with the full weapon prefabs (Weapon + AnimatorManager + Shoot script).
-        /// </summary>
-        public static void RegisterWeapon(string name)
-        {
-            GameObject go = new GameObject(name);
-            Child(go, "Mesh");
-            Child(go, "ImpactPos");
-            Register("Prefabs/Weapons/" + name, go);
         }
     }
 }

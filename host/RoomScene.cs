@@ -27,12 +27,12 @@ namespace Host
     public static partial class Scenes
     {
         /// <summary>
-        /// The scenes the room panel loads (Fight: GameMag.SelectScene(); the solo start: SoloOneSampleScene) get an
+        /// The match scenes the room panel loads (Fight: GameMag.SelectScene()) get an
         /// empty placeholder builder, registered first so that a battle stage's own builder registered later wins.
         /// </summary>
         static void RegisterBattlePlaceholders()
         {
-            foreach (string s in new[] { GameMag._SampleScene, GameMag._OneAndOneScene, GameMag._SoloOneSampleScene })
+            foreach (string s in new[] { GameMag._SampleScene, GameMag._OneAndOneScene })
                 EngineHost.RegisterScene(s, () => { });
         }
     }

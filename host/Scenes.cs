@@ -19,6 +19,7 @@ namespace Host
             EngineHost.RegisterScene(Login, BuildSceneLogin);
             EngineHost.RegisterScene(MainMenu, BuildMainMenu);
             EngineHost.RegisterScene(Tutorial, BuildNewPlayerScene);
+            RegisterSolo();
         }
 
         /// <summary>
