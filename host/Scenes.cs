@@ -14,9 +14,12 @@ namespace Host
         /// <summary>Registers every scene builder by its name.</summary>
         public static void RegisterAll()
         {
+            RegisterBattlePlaceholders();
             EngineHost.RegisterScene(Logo, BuildLogoScene);
             EngineHost.RegisterScene(Login, BuildSceneLogin);
             EngineHost.RegisterScene(MainMenu, BuildMainMenu);
+            EngineHost.RegisterScene(Tutorial, BuildNewPlayerScene);
+            RegisterSolo();
         }
 
         /// <summary>
