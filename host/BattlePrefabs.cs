@@ -118,6 +118,7 @@ namespace Host
             root.AddComponent<PlayerEatItem>();
             root.AddComponent<ShowHidePlayer>();
             root.AddComponent<IsShowHidePlayer>();
+            root.AddComponent<MiniMapHeadSign>();
             return root;
         }
 

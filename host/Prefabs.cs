@@ -29,6 +29,7 @@ namespace Host
                 RegisterOther();
                 RegisterAudio();
                 RegisterBattle();
+                RegisterOnline();
                 RegisterCloth();
                 RegisterMenu();
                 RegisterTutorial();

@@ -20,6 +20,7 @@ namespace Host
             EngineHost.RegisterScene(MainMenu, BuildMainMenu);
             EngineHost.RegisterScene(Tutorial, BuildNewPlayerScene);
             RegisterSolo();
+            RegisterOnline();
         }
 
         /// <summary>

@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
+using Host;
+using UnityEngine;
+using Xunit;
+
+// Job 19: online battles (3v3, 1v1) between the in-process game and a second client that speaks the protocol.
+public class BattleTests
+{
+    /// <summary>A second player: its own connection to the shared server, logged in, reading every message.</summary>
+    sealed class Peer : IDisposable
+    {
+        readonly TcpClient _tcp = new TcpClient();
+        readonly List<KeyValuePair<string, MsgReader>> _seen = new List<KeyValuePair<string, MsgReader>>();
+        public readonly string Id = Harness.NewAccount();
+
+        public Peer()
+        {
+            _tcp.Connect("127.0.0.1", Harness.Server.Port);
+            new Thread(Read) { IsBackground = true }.Start();
+            Send(new MsgWriter("Register").Str(Id).Str("pw").Float(0.4f));
+            Expect("Register");
+            Send(new MsgWriter("Login").Str(Id).Str("pw").Float(0.4f));
+            Expect("Login");
+        }
+
+        public void Send(MsgWriter w) { _tcp.GetStream().Write(w.Frame()); }
+
+        void Read()
+        {
+            try
+            {
+                NetworkStream s = _tcp.GetStream();
+                byte[] len = new byte[4];
+                while (true)
+                {
+                    s.ReadExactly(len);
+                    byte[] body = new byte[BitConverter.ToInt32(len, 0)];
+                    s.ReadExactly(body);
+                    MsgReader r = new MsgReader(body);
+                    string name = r.Str();
+                    lock (_seen) _seen.Add(new KeyValuePair<string, MsgReader>(name, r));
+                }
+            }
+            catch (Exception) { }
+        }
+
+        /// <summary>The first unread message of that name that matches (its reader is past the name), stepping the game meanwhile.</summary>
+        public MsgReader Expect(string name, Func<MsgReader, bool> match = null)
+        {
+            MsgReader found = null;
+            Assert.True(GameHost.StepUntil(() =>
+            {
+                lock (_seen)
+                    for (int i = 0; i < _seen.Count; i++)
+                    {
+                        if (_seen[i].Key != name) continue;
+                        MsgReader copy = new MsgReader(_seen[i].Value.Bytes) { Pos = _seen[i].Value.Pos };
+                        if (match != null && !match(new MsgReader(copy.Bytes) { Pos = copy.Pos })) continue;
+                        _seen.RemoveAt(i);
+                        found = copy;
+                        return true;
+                    }
+                return false;
+            }), "no " + name);
+            return found;
+        }
+
+        public void Dispose()
+        {
+            try { Send(new MsgWriter("Logout")); Thread.Sleep(50); } catch (Exception) { }
+            _tcp.Close();
+        }
+    }
+
+    [Fact]
+    public void OneVsOneShowsBothFightersTheirMovesAndShotsAndEndsWithTheResultAndCoins()
+    {
+        string me = EnterRoom(3);
+        Exceptions();
+        using (Peer peer = new Peer())
+        {
+            Join(peer, 2);
+            peer.Send(new MsgWriter("StartFight").Int(2));
+            peer.Expect("Fight");
+            WaitForTheFight("OneAndOneScene", 2);
+            Player mine = Fighter(me), his = Fighter(peer.Id);
+            Assert.Equal(Player.CtrlType.playerRo, mine._CtrlType);
+            Assert.Equal(Player.CtrlType.Net, his._CtrlType);
+            Assert.Same(mine.gameObject, GameMag._Instant._RoleObj);
+
+            // My move reaches the other client with my id; his move is seen here.
+            Harness.Run("stick Move 1 0");
+            peer.Expect("UI", r => r.Str() == me);
+            Harness.Run("stick Move");
+            Vector3 at = mine.transform.position + new Vector3(0, 0, 6);
+            peer.Send(new MsgWriter("UI").Int((int)(at.x * 10000)).Int((int)(at.z * 10000)).Int(180 * 10000));
+            Assert.True(GameHost.StepUntil(() => Vector3.Distance(his.transform.position, at) < 0.01f));
+
+            // My shots fly at him: the hit is reported and both clients take his hit points down.
+            float full = his._PlayerHp;
+            Harness.Run("stick Rotation 0 1");
+            peer.Expect("St", r => r.Str() == me);
+            peer.Expect("Hit", r => r.Str() == me && r.Str() == peer.Id);
+            Assert.True(GameHost.StepUntil(() => his._PlayerHp < full));
+            Harness.Run("stick Rotation");
+            // His hit on me takes my hit points down here.
+            float mineBefore = mine._PlayerHp;
+            peer.Send(new MsgWriter("Hit").Str(peer.Id).Str(me).Float(1f));
+            Assert.True(GameHost.StepUntil(() => mine._PlayerHp == mineBefore - 1));
+
+            // A building's drop reported by the other client appears here; the server's clock runs.
+            int items = GameObject.FindGameObjectsWithTag("Item").Length;
+            peer.Send(new MsgWriter("BuildCreateItem").Str("PItem_0").Float(5).Float(0).Float(5).Float(0).Float(0).Float(0));
+            Assert.True(GameHost.StepUntil(() => GameObject.FindGameObjectsWithTag("Item").Length == items + 1));
+            Assert.True(GameHost.StepUntil(() => GameMainPanelManager._Instance.GetCountTime() > 0));
+
+            // He dies: both get the result; here the win shows with its coins, which the server adds.
+            peer.Send(new MsgWriter("RoleDie"));
+            Assert.Equal(1, peer.Expect("FightResult").Int());
+            Assert.True(GameHost.StepUntil(() => Harness.Find("GameMainPanel").GetController("ShowResult").selectedIndex == 1));
+            Assert.True(his._PlayerState._IsDie);
+            Assert.StartsWith("金币+", Harness.Find("GameMainPanel").GetChild("CoinTxt").text);
+            Assert.True(GameHost.StepUntil(() => GameMag._Instant._Money >= 20));
+
+            Harness.Run("click GameMainPanel/ResultBG");
+            Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "MainMenu"));
+        }
+        List<string> thrown = Exceptions();
+        Assert.True(thrown.Count == 0, string.Join("\n", thrown));
+    }
+
+    [Fact]
+    public void ThreeVsThreeStartsWithBotsThatMoveRescuesADownedBotAndIsLeftFromTheOptions()
+    {
+        string me = EnterRoom(1);
+        Exceptions();
+        using (Peer peer = new Peer())
+        {
+            Join(peer, 3);
+            Harness.Run("click ChangeRole/Room/StratButton");
+            peer.Expect("Fight");
+            WaitForTheFight("SampleScene", 6);
+            Assert.Equal(2, BattleManager._Instance._FriendList.Count);
+            Assert.Equal(3, BattleManager._Instance._EnemyList.Count);
+            Assert.Equal("Textures/WeaponIcon/MachineGun", Harness.Find("MinMapPanel").GetChild("Friend0").asCom.GetChild("HeadLoader").asLoader.url);
+            // The room owner's client runs the four bots; their moves reach the other client.
+            Player bot = Fighter("AI_1"), helper = Fighter("AI_2");
+            Assert.Equal(4, BattleManager._Instance._PlayerList.Values.Count(b => b._Player._AI != null));
+            Vector3 start = helper.transform.position;
+            Assert.True(GameHost.StepUntil(() => Vector3.Distance(helper.transform.position, start) > 1));
+            peer.Expect("UA", r => r.Str() == "AI_2");
+
+            // The other side downs a bot of mine; its team-mate comes to it and the rescue revives it.
+            peer.Send(new MsgWriter("Hit").Str(peer.Id).Str("AI_1").Float(100f));
+            Assert.True(GameHost.StepUntil(() => bot._PlayerState._IsDie && bot.GetComponent<PlayerRescue>() != null));
+            peer.Expect("AIRoleDie", r => r.Str() == "AI_1");
+            Assert.True(GameHost.StepUntil(() => !bot._PlayerState._IsDie, 30));
+            peer.Expect("AIRevive", r => r.Str() == "AI_1");
+            Assert.Equal(bot._Weapon._WeaponData._PlayerHp, bot._PlayerHp);
+
+            // Leaving from the options: the other side sees me fall, and I am back at the menu.
+            Harness.Run("click GameMainPanel/OptionsButton");
+            Harness.Run("click OptionsPanel/QuitBattleButton");
+            peer.Expect("RoleDie", r => r.Str() == me);
+            Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "MainMenu" && Harness.Find("MainMenuPanel") != null));
+        }
+        List<string> thrown = Exceptions();
+        Assert.True(thrown.Count == 0, string.Join("\n", thrown));
+    }
+
+    /// <summary>The peer joins the room the game made (the only one of that mode open).</summary>
+    static void Join(Peer peer, int mode)
+    {
+        peer.Send(new MsgWriter("GetRoomList").Float(0).Int(mode));
+        Assert.Equal(1, peer.Expect("GetRoomList").Int());
+        peer.Send(new MsgWriter("EnterRoom").Int(0).Int(mode));
+        Assert.Equal(0, peer.Expect("EnterRoom").Int());
+    }
+
+    static Player Fighter(string id)
+    {
+        GameObject go = BattleManager._Instance == null ? null : BattleManager._Instance.GetSameIDPlayer(id);
+        return go == null ? null : go.GetComponent<Player>();
+    }
+
+    /// <summary>Logged in, mode chosen from the menu's list (1 = 3v3, 3 = 1v1), Prepare clicked: a room of our own.</summary>
+    static string EnterRoom(int modeItem)
+    {
+        string me = Harness.StartLoggedIn();
+        Harness.Run("item MainMenuPanel/ModeList " + modeItem);
+        Harness.Run("click ChangeRole/PrepareBtn");
+        Assert.True(GameHost.StepUntil(() => Harness.Find("ChangeRole").GetChild("Room").asCom.GetChild("MyName0").text == me));
+        return me;
+    }
+
+    static void WaitForTheFight(string scene, int fighters)
+    {
+        Assert.True(GameHost.StepUntil(() => Harness.SceneName() == scene && BattleManager._Instance != null
+                                             && BattleManager._Instance._PlayerList.Count == fighters));
+        // The joysticks come alive once the VS intro is over.
+        Assert.True(GameHost.StepUntil(() => GameMainPanelManager._Instance.IsPlayerVsOver()));
+        Assert.True(GameHost.StepUntil(() => GameObject.Find("Move Joystick").GetComponent<ETCJoystick>().activated));
+    }
+
+    static readonly List<string> Thrown = new List<string>();
+
+    static BattleTests()
+    {
+        EngineHost.Logged += line => { if (line.Contains("Exception")) lock (Thrown) Thrown.Add(line); };
+    }
+
+    /// <summary>Script exceptions logged since the last call (the game also logs plain messages as errors).</summary>
+    static List<string> Exceptions()
+    {
+        lock (Thrown)
+        {
+            List<string> l = new List<string>(Thrown);
+            Thrown.Clear();
+            return l;
+        }
+    }
+}
