@@ -1,4 +1,4 @@
-// The room panel's part of Unity's data (the "Team" package's button modes) and the battle scenes it loads.
+// The room panel's part of Unity's data: the "Team" package's button modes.
 using System.Collections.Generic;
 using FairyGUI;
 using UnityEngine;
@@ -21,19 +21,6 @@ namespace Host
                 GButton.ModesByName["RadioBtn_" + i] = ButtonMode.Radio;
                 GButton.PagesByName["RadioBtn_" + i] = new KeyValuePair<string, int>("ButtonGroup", i + 1);
             }
-        }
-    }
-
-    public static partial class Scenes
-    {
-        /// <summary>
-        /// The match scenes the room panel loads (Fight: GameMag.SelectScene()) get an
-        /// empty placeholder builder, registered first so that a battle stage's own builder registered later wins.
-        /// </summary>
-        static void RegisterBattlePlaceholders()
-        {
-            foreach (string s in new[] { GameMag._SampleScene, GameMag._OneAndOneScene })
-                EngineHost.RegisterScene(s, () => { });
         }
     }
 }

@@ -14,7 +14,6 @@ namespace Host
         /// <summary>Registers every scene builder by its name.</summary>
         public static void RegisterAll()
         {
-            RegisterBattlePlaceholders();
             EngineHost.RegisterScene(Logo, BuildLogoScene);
             EngineHost.RegisterScene(Login, BuildSceneLogin);
             EngineHost.RegisterScene(MainMenu, BuildMainMenu);
