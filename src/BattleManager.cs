@@ -147,7 +147,7 @@ public class BattleManager : MonoBehaviour
     {
         GameObject objs = PrefableManager._Instance.LoadPrefabsPlayer("PlayerManger");
         GameObject temp = (GameObject)Object.Instantiate(objs, pos, Quaternion.identity);
-        CreateSkin(temp, weapon, hair, hat, face, skin, backacc, overheadacc);
+        SoloBattleManager.CreateSkin(temp, weapon, hair, hat, face, skin, backacc, overheadacc);
         // Bullets find their shooter by this name (BulletManager.PlayerDamage).
         temp.name = id;
 
@@ -173,44 +173,6 @@ public class BattleManager : MonoBehaviour
                 break;
         }
         return _temp;
-    }
-
-    private void CreateSkin(GameObject obj, string weapon, string hair, string hat, string face, string skin, string backacc, string overheadacc)
-    {
-        PlayerOptions temp_options = obj.GetComponent<PlayerOptions>();
-        temp_options._PlayerParts._Weapon = PrefableManager._Instance.LoadPrefabsRoleWeap(weapon, temp_options._RightHand);
-        ObjectsList._Instance.FindMatchWeapon(false, weapon, temp_options);
-
-        if (!hair.Equals(string.Empty))
-        {
-            temp_options._PlayerParts._Hair = PrefableManager._Instance.LoadPrefabsRoleHair(hair, temp_options._OverHead);
-        }
-
-        if (!hat.Equals(string.Empty))
-        {
-            temp_options._PlayerParts._Hat = PrefableManager._Instance.LoadPrefabsRoleHat(hat, temp_options._OverHead);
-        }
-
-        if (!face.Equals(string.Empty))
-        {
-            temp_options._Face.material = PrefableManager._Instance.LoadPrefabsRoleFace(face);
-        }
-
-        if (!skin.Equals(string.Empty))
-        {
-            temp_options._Skin.material = PrefableManager._Instance.LoadPrefabsRoleSkin(skin);
-            ObjectsList._Instance.FindMatchCloth(false, skin, temp_options);
-        }
-
-        if (!backacc.Equals(string.Empty))
-        {
-            temp_options._PlayerParts._BackAcc = PrefableManager._Instance.LoadPrefabsRoleAcc(backacc, temp_options._Back);
-        }
-
-        if (!overheadacc.Equals(string.Empty))
-        {
-            temp_options._PlayerParts._OverHeadAcc = PrefableManager._Instance.LoadPrefabsRoleAcc(overheadacc, temp_options._OverHead);
-        }
     }
 
     /// <summary>

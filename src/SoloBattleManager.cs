@@ -280,7 +280,7 @@ public class SoloBattleManager : MonoBehaviour
         _camerManager.SetTarget(_temp.gameObject);
     }
 
-    private void CreateSkin(GameObject obj, string weapon, string hair, string hat, string face, string skin, string backacc, string overheadacc)
+    public static void CreateSkin(GameObject obj, string weapon, string hair, string hat, string face, string skin, string backacc, string overheadacc)
     {
         PlayerOptions temp_options = obj.GetComponent<PlayerOptions>();
         temp_options._PlayerParts._Weapon = PrefableManager._Instance.LoadPrefabsRoleWeap(weapon, temp_options._RightHand);
