@@ -20,7 +20,6 @@ namespace FairyGUI
         // Host entry points: read the tree.
         public IReadOnlyList<GObject> Children { get { return _children; } }
         public IReadOnlyList<Controller> Controllers { get { return _controllers; } }
-        public IReadOnlyList<Transition> Transitions { get { return _transitions; } }
 
         public int numChildren { get { return _children.Count; } }
 
@@ -89,10 +88,9 @@ namespace FairyGUI
         }
     }
 
-    /// <summary>A page switch. Any index is accepted (pages are added as needed); onChanged fires when it changes.</summary>
+    /// <summary>A page switch. Any index is accepted; onChanged fires when it changes.</summary>
     public class Controller
     {
-        readonly List<string> _pages = new List<string>();
         int _selectedIndex;
 
         public string name { get; private set; }
@@ -104,32 +102,16 @@ namespace FairyGUI
             this.name = name;
             this.parent = parent;
             onChanged = new EventListener(this);
-            _pages.Add("0");
         }
-
-        public int pageCount { get { return _pages.Count; } }
 
         public int selectedIndex
         {
             get { return _selectedIndex; }
             set
             {
-                while (value >= _pages.Count) _pages.Add(_pages.Count.ToString());
                 if (value == _selectedIndex) return;
                 _selectedIndex = value;
                 onChanged.Call();
-            }
-        }
-
-        /// <summary>Name of the selected page (pages are named by their index unless set by name).</summary>
-        public string selectedPage
-        {
-            get { return _selectedIndex >= 0 && _selectedIndex < _pages.Count ? _pages[_selectedIndex] : null; }
-            set
-            {
-                int i = _pages.IndexOf(value);
-                if (i < 0) { _pages.Add(value); i = _pages.Count - 1; }
-                selectedIndex = i;
             }
         }
     }

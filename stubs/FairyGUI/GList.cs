@@ -53,7 +53,6 @@ namespace FairyGUI
         }
 
         public int ChildIndexToItemIndex(int index) { return index; }
-        public int ItemIndexToChildIndex(int index) { return index; }
 
         public override GObject GetChildAt(int index)
         {
@@ -96,7 +95,6 @@ namespace FairyGUI
         bool loop { get { return owner is GList l && l.loop; } }
 
         public float posX { get { return _posX; } set { Move(value, _posY); } }
-        public float posY { get { return _posY; } set { Move(_posX, value); } }
 
         public void SetPercX(float value, bool ani) { Move(value * Math.Max(0, contentWidth - owner.width), _posY); }
         public void SetPercY(float value, bool ani) { Move(_posX, value * Math.Max(0, contentHeight - owner.height)); }

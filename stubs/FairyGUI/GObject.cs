@@ -24,9 +24,6 @@ namespace FairyGUI
 
         public void Add(EventCallback0 callback) { if (callback != null) _callbacks.Add(callback); }
         public void Add(EventCallback1 callback) { if (callback != null) _callbacks.Add(callback); }
-        public void Remove(EventCallback0 callback) { _callbacks.Remove(callback); }
-        public void Remove(EventCallback1 callback) { _callbacks.Remove(callback); }
-        public void Clear() { _callbacks.Clear(); }
 
         public void Call() { Call(null); }
         public void Call(object data)

@@ -19,7 +19,6 @@ namespace FairyGUI
         static readonly List<UIPackage> _packages = new List<UIPackage>();
 
         public string assetPath { get; private set; }
-        public static IReadOnlyList<UIPackage> Packages { get { return _packages; } }
 
         public static UIPackage AddPackage(string assetPath)
         {

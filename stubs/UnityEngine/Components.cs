@@ -85,8 +85,8 @@ namespace UnityEngine
     }
 
     // Art and sound are not rebuilt: these assets are named placeholders the host can make.
-    public class Material : Object { public Material() { } public Material(string name) { this.name = name; } }
-    public class Sprite : Object { public Sprite() { } public Sprite(string name) { this.name = name; } }
-    public class Texture : Object { public Texture() { } public Texture(string name) { this.name = name; } }
-    public class AudioClip : Object { public AudioClip() { } public AudioClip(string name) { this.name = name; } }
+    public class Material : Object { public Material() { } }
+    public class Sprite : Object { public Sprite() { } }
+    public class Texture : Object { public Texture() { } }
+    public class AudioClip : Object { public AudioClip() { } }
 }

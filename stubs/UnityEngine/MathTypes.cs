@@ -38,7 +38,6 @@ namespace UnityEngine
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
         public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
-        public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
         public static bool operator ==(Vector3 a, Vector3 b) { return (a - b).sqrMagnitude < 9.99999944E-11f; }
         public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
@@ -196,7 +195,7 @@ namespace UnityEngine
     public static class Random
     {
         static readonly System.Random rng = new System.Random();
-        // int: min inclusive, max exclusive (min when equal); float: both inclusive.
+        // min inclusive, max exclusive (min when equal).
         public static int Range(int minInclusive, int maxExclusive)
         {
             lock (rng)
@@ -205,10 +204,6 @@ namespace UnityEngine
                 if (minInclusive == maxExclusive) return minInclusive;
                 return maxExclusive + 1 + rng.Next(minInclusive - maxExclusive);
             }
-        }
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            lock (rng) return minInclusive + (float)rng.NextDouble() * (maxInclusive - minInclusive);
         }
     }
 }
