@@ -29,9 +29,17 @@ public static class Harness
     public static void StartGame()
     {
         string prefs = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        EndHeartbeat(NetMgr._SrvConn);
         NetMgr._SrvConn = new Connection();
         GameHost.Setup("127.0.0.1", Server.Port, prefs);
         Assert.True(GameHost.StepUntil(() => SceneName() == "SceneLogin" && Find("LoginCom") != null));
+    }
+
+    /// <summary>A link's heartbeat timer ends with the game it served, as that game's process would.</summary>
+    public static void EndHeartbeat(Connection link)
+    {
+        ((System.Timers.Timer)typeof(Connection).GetField("_Time", System.Reflection.BindingFlags.NonPublic
+            | System.Reflection.BindingFlags.Instance).GetValue(link)).Dispose();
     }
 
     public static string NewAccount()

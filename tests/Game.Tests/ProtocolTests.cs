@@ -109,6 +109,7 @@ public class ProtocolTests
             Assert.Equal(3, Pump(conn, seen));
         }
         conn.Close();
+        Harness.EndHeartbeat(conn);
         listener.Stop();
     }
 
