@@ -7,6 +7,7 @@ using System.Text;
 using System.Threading;
 using FairyGUI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Host
 {
@@ -232,13 +233,14 @@ namespace Host
             GameObject go = GameObject.Find(objName);
             ETCJoystick joy = go != null ? go.GetComponent<ETCJoystick>() : null;
             if (joy == null) throw new HostError("no joystick '" + objName + "' in this scene");
-            // The skill stick is also a UGUI pointer target (SkillJoystick): the thumb goes down, drags, lifts.
-            SkillJoystick skill = go.GetComponent<SkillJoystick>();
+            // The skill stick is also a UGUI pointer target (SkillJoystick, or NewSkillJoystick in the tutorial): the
+            // thumb goes down, drags, lifts.
+            IDragHandler skill = go.GetComponent<IDragHandler>();
             bool held = joy.IsHeld;
             if (xy.Length == 0)
             {
                 joy.HostRelease();
-                if (skill != null && held) skill.OnPointerUp(new UnityEngine.EventSystems.PointerEventData { position = go.transform.position });
+                if (skill != null && held) ((IPointerUpHandler)skill).OnPointerUp(new PointerEventData { position = go.transform.position });
             }
             else
             {
@@ -247,8 +249,9 @@ namespace Host
                 joy.HostMove(x, y);
                 if (skill != null)
                 {
-                    var e = new UnityEngine.EventSystems.PointerEventData { position = (Vector2)go.transform.position + new Vector2(x, y) * skill.outerCircleRadius };
-                    if (!held) skill.OnPointerDown(e);
+                    float radius = skill is SkillJoystick s ? s.outerCircleRadius : ((NewSkillJoystick)skill).outerCircleRadius;
+                    var e = new PointerEventData { position = (Vector2)go.transform.position + new Vector2(x, y) * radius };
+                    if (!held) ((IPointerDownHandler)skill).OnPointerDown(e);
                     skill.OnDrag(e);
                 }
             }

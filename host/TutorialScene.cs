@@ -90,14 +90,23 @@ namespace Host
                 g.AddComponent<Image>();
                 g.AddComponent<BulletLevelImage>();
             });
-            // The skill stick is only the joystick NewPlayer reads (no SkillJoystick/NewSkillArea: their press code
-            // reaches the solo HUD and Player, absent here); the tutorial says its super skill is not available.
-            Make("Skill Joystick", canvas, g => g.AddComponent<ETCJoystick>());
+            // The skill stick: the joystick NewPlayer reads, and the super-skill button with its aiming arrow.
+            NewSkillArea area = null;
+            Make("Skill Joystick", canvas, g =>
+            {
+                Make("Knob", g, null);
+                g.AddComponent<ETCJoystick>();
+                g.AddComponent<NewSkillJoystick>();
+                area = g.AddComponent<NewSkillArea>();
+            });
             Make("FackPlayerRotation", null, null);
             Make("BulletParent", null, null);
             Make("NewPlayerPlanelModel", null, g => TutorialBox(g, new Vector3(30f, 4f, 30f), true));
 
             panel._NewPlayer = TutorialPlayer();
+            area._Player = panel._NewPlayer.gameObject;
+            area._SkillAreaParent = Make("SkillArea", area._Player, g => Prefabs.Child(Prefabs.Child(g, "Arrow"), "Arrow").AddComponent<MeshRenderer>());
+            area._SkillAreaParent.SetActive(false);
             TutorialEnemy();
 
             GameObject item = Make("Item", null, null);

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class NewSkillArea : MonoBehaviour
 {
-    private SkillJoystick _Joystick;
+    private NewSkillJoystick _Joystick;
     private Vector3 _DeltaVec;
     public GameObject _SkillAreaParent;
     public GameObject _Player;
@@ -13,7 +13,7 @@ public class NewSkillArea : MonoBehaviour
 
     void Start()
     {
-        _Joystick = GetComponent<SkillJoystick>();
+        _Joystick = GetComponent<NewSkillJoystick>();
         _Joystick.onJoystickDownEvent += OnJoystickDownEvent;
         _Joystick.onJoystickMoveEvent += OnJoystickMoveEvent;
         _Joystick.onJoystickUpEvent += OnJoystickUpEvent;

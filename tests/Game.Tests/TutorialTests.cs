@@ -85,4 +85,26 @@ public class TutorialTests
         Assert.True(Until(() => Harness.SceneName() == "MainMenu" && Harness.Find("MainMenuPanel") != null));
         Assert.Equal(0, EngineHost.ErrorCount);
     }
+
+    [Fact]
+    public void TheSkillStickIsRefusedWhileCoolingAndThenSaysTheSkillIsNotAvailable()
+    {
+        Harness.StartLoggedIn();
+        Harness.Run("item MainMenuPanel/ModeList 0");
+        Assert.True(GameHost.StepUntil(() => Harness.Find("GameMainPanel") != null && Time.timeScale == 0f));
+        Click("BtnBottom", 3);
+        Click("btnTop", 9);
+        Click("btnBase", 10);
+        NewPlayer player = UnityEngine.Object.FindObjectOfType<NewPlayer>();
+        Harness.Run("stick Skill 0.5 0.5");
+        Harness.Run("stick Skill");
+        Assert.Null(Harness.Find("TipUIPanel"));
+
+        Assert.True(Until(() => !player._IsCD));
+        Harness.Run("stick Skill 0.5 0.5");
+        Assert.NotNull(GameObject.Find("NewPlayerManger/SkillArea"));
+        Harness.Run("stick Skill");
+        Assert.Equal("新手教程，暂不可用", Harness.Find("TipUIPanel").GetChild("TipGameT").asLabel.title);
+        Assert.Null(GameObject.Find("NewPlayerManger/SkillArea"));
+    }
 }
