@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Pools objects by the prefab they were made from. DestoryObject hides an object and keeps it;
-/// SwpanObject hands a kept object of that prefab back before it instantiates a new one. The
+/// SwpanObject hands a kept object of that prefab back, started again, before it instantiates a new one. The
 /// prefab is remembered per object, so a spawned object may be renamed.
 /// </summary>
 public class ObjectPool
@@ -35,6 +35,7 @@ public class ObjectPool
             obj.transform.position = pos;
             obj.transform.rotation = rot;
             obj.SetActive(true);
+            obj.SendMessage("Start");
             return obj;
         }
         GameObject go = Object.Instantiate(prefab, pos, rot);

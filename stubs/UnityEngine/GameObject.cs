@@ -67,6 +67,7 @@ namespace UnityEngine
         }
         public T GetComponentInChildren<T>() { return _transform.GetComponentInChildren<T>(); }
 
+        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, false); }
         public static GameObject Find(string name) { return Engine.Find(name); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {

@@ -120,6 +120,20 @@ public class SoloTests
     }
 
     [Fact]
+    public void ATurretThatSankRisesAndFiresAgainWhenThePoolHandsItBack()
+    {
+        StartSolo();
+        Object.FindObjectOfType<SoloBattleManager>()._IsStop = true;   // no waves of its own: this turret alone
+        GameObject prefab = PrefableManager._Instance.LoadPrefabsFireGun("Turret");
+        Vector3 at = new Vector3(8, -0.9f, 8);
+        GameObject turret = ObjectPool.GetInstance().SwpanObject(prefab, at, Quaternion.identity);
+        Assert.True(GameHost.StepUntil(() => !turret.activeSelf, 60));   // rose, fired, sank into the pool
+        int emitters = turret.transform.childCount;
+        Assert.Same(turret, ObjectPool.GetInstance().SwpanObject(prefab, at, Quaternion.identity));
+        Assert.True(GameHost.StepUntil(() => turret.transform.childCount > emitters && turret.transform.position.y > -0.1f, 30));
+    }
+
+    [Fact]
     public void PickingUpEachItemKindHasItsEffect()
     {
         List<string> log = Listen();
