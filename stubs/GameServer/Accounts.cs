@@ -205,11 +205,14 @@ namespace GameServer
             Send(s, new MsgWriter("BuyItem").Int(result));
         }
 
-        /// <summary>Uses one held unit; only a held item goes into the next battle (the client names its selection, held or not).</summary>
+        /// <summary>Uses one held unit; only a held item goes into the battle that has just started (the client names its
+        /// selection, held or not, on Fight).</summary>
         static void UseItem(Account a, string item)
         {
             if (a == null) return;
-            a.LastItem = item.Length > 0 && a.Items.Remove(item) ? item : "";
+            string used = item.Length > 0 && a.Items.Remove(item) ? item : "";
+            Fighter f = a.Room?.Match?.Fighters.Find(x => x.Account == a);
+            if (f != null) f.Item = used;
         }
 
         /// <summary>SetPlayerTime, i ms (OneSample: keep the longest) or i ms, i score (solo: keep the best score and its time).</summary>

@@ -3,7 +3,8 @@
 // project's own new code, so these layouts are this server's definition (fields after the name string):
 //   Fight (push, once per room) and GetRoster (request -> reply), same payload:
 //       i mode, i n, n x (s id, i team, s nick, i isAI, i isOwner, s skin, s face, s weapon, s hair, s hat, s backAcc, s overHeadAcc, s item)
-//       id = login id or "AI_k" for bots (3v3 is filled to 3 a side); isOwner 1 = the room owner, whose client runs the bots.
+//       id = login id or "AI_k" for bots (3v3 is filled to 3 a side); isOwner 1 = the room owner, whose client runs the bots;
+//       item = what the player's UseBuyItem named on Fight (so "" in Fight itself; GetRoster is asked after it).
 //   IsCreateBuild -> IsCreateBuild, i 0.   CreateBuild[, i map] -> CreateBuild, i 0, then pushes to the asker
 //       Build, BuildBigTree, BuildCommonTree: i n, n x (i type 0..2, i x, i z, i rotY, i scale x10); one map per match.
 //   Timeing (push, 10 Hz to every member while the match runs): i hour, i min, i sec, i ms since Fight.
@@ -36,7 +37,7 @@ namespace GameServer
             Match m = new Match { Mode = room.Mode, StartTicks = Now() };
             foreach (Account a in room.Members)
                 m.Fighters.Add(new Fighter { Id = a.Name, Nick = Short(a.NickSet ? a.Nick : a.Name), Team = room.Team[a], Account = a,
-                                             Outfit = (string[])a.Outfit.Clone(), Item = a.LastItem ?? "" });
+                                             Outfit = (string[])a.Outfit.Clone() });
             if (room.Mode == 3)
             {
                 int k = 1;

@@ -24,7 +24,6 @@ namespace GameServer
         public int BestTime;                // longest time (ms) from SetPlayerTime
         public int BestScore, BestScoreTime;// best solo score and its time
         public int Wins, Losses;
-        public string LastItem = "";        // last UseBuyItem, carried into the battle roster
         public Session Session;             // the connection it is logged in on, or null
         public Room Room;
     }
@@ -61,7 +60,7 @@ namespace GameServer
         public bool IsAI, Dead;
         public Account Account;             // null for a bot
         public string[] Outfit;
-        public string Item = "";
+        public string Item = "";            // what its UseBuyItem named on Fight (held), else ""
     }
 
     sealed class Match

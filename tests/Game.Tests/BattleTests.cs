@@ -80,7 +80,16 @@ public class BattleTests
     [Fact]
     public void OneVsOneShowsBothFightersTheirMovesAndShotsAndEndsWithTheResultAndCoins()
     {
-        string me = EnterRoom(3);
+        // A nickname's coins pay for the heal bought in the room, which goes into this battle.
+        string me = Harness.StartLoggedIn();
+        Harness.Run("type MainMenuPanel/IntitleTxt " + me);
+        Harness.Run("click MainMenuPanel/IntitleBtn");
+        Assert.True(GameHost.StepUntil(() => GameMag._Instant._Money == 3000));
+        EnterRoom(me, 3);
+        Harness.Run("click ChangeRole/PartBtn_6");
+        Harness.Run("item ChangeRole/PartList 1");
+        Harness.Run("click ChangeRole/SurePay/PayBtn");
+        Assert.True(GameHost.StepUntil(() => GameMag._Instant._Money == 2820));
         Exceptions();
         using (Peer peer = new Peer())
         {
@@ -112,6 +121,9 @@ public class BattleTests
             float mineBefore = mine._PlayerHp;
             peer.Send(new MsgWriter("Hit").Str(peer.Id).Str(me).Float(1f));
             Assert.True(GameHost.StepUntil(() => mine._PlayerHp == mineBefore - 1));
+            Assert.Equal("Textures/ItemIcon/TItem_0", Harness.Find("GameMainPanel").GetChild("ItemButton").icon);
+            Harness.Run("click GameMainPanel/ItemButton");
+            Assert.True(GameHost.StepUntil(() => mine._PlayerHp == mineBefore));
 
             // A building's drop reported by the other client appears here; the server's clock runs.
             int items = GameObject.FindGameObjectsWithTag("Item").Length;
@@ -137,7 +149,7 @@ public class BattleTests
     [Fact]
     public void ThreeVsThreeStartsWithBotsThatMoveRescuesADownedBotAndIsLeftFromTheOptions()
     {
-        string me = EnterRoom(1);
+        string me = EnterRoom(Harness.StartLoggedIn(), 1);
         Exceptions();
         using (Peer peer = new Peer())
         {
@@ -188,10 +200,9 @@ public class BattleTests
         return go == null ? null : go.GetComponent<Player>();
     }
 
-    /// <summary>Logged in, mode chosen from the menu's list (1 = 3v3, 3 = 1v1), Prepare clicked: a room of our own.</summary>
-    static string EnterRoom(int modeItem)
+    /// <summary>Mode chosen from the menu's list (1 = 3v3, 3 = 1v1), Prepare clicked: a room of our own.</summary>
+    static string EnterRoom(string me, int modeItem)
     {
-        string me = Harness.StartLoggedIn();
         Harness.Run("item MainMenuPanel/ModeList " + modeItem);
         Harness.Run("click ChangeRole/PrepareBtn");
         Assert.True(GameHost.StepUntil(() => Harness.Find("ChangeRole").GetChild("Room").asCom.GetChild("MyName0").text == me));
