@@ -1,4 +1,4 @@
-// The battle prefabs that Unity's Resources folders held (SCENES.md §2, §3), shared by the solo, online and
+// The battle prefabs that Unity's Resources folders held, shared by the solo, online and
 // tutorial battles: HUD panels, the player, the weapons with their Shoot scripts and level data, the bullets that
 // Sys.MarryName/GetWeaponName name, the turret, the items, effects, skill-area shapes and the map buildings.
 // Plain numbers stand for the inspector values; art is blank.

@@ -1,4 +1,4 @@
-// The online battle scenes, SampleScene (3v3) and OneAndOneScene (1v1) (SCENES.md row 3c), rebuilt in code: the
+// The online battle scenes, SampleScene (3v3) and OneAndOneScene (1v1), rebuilt in code: the
 // common battle objects plus the server-built map, the minimap, the bots' waypoints and BattleManager.
 using FairyGUI;
 using UnityEngine;

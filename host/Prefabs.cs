@@ -1,5 +1,5 @@
 // The prefabs and resources that Unity's Resources folders held, rebuilt in code with plain inspector
-// values (SCENES.md §2). Every Resources path is registered here, in one place.
+// values. Every Resources path is registered through here, in one place.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// The scenes that Unity's editor held, rebuilt in code (SCENES.md §1): one builder per scene.
+// The scenes that Unity's editor held, rebuilt in code: one builder per scene, registered under its name.
 using System;
 using FairyGUI;
 using UnityEngine;

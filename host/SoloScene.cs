@@ -1,4 +1,4 @@
-// The battle scenes' common objects and the solo scene, SoloOneSampleScene (SCENES.md row 3b), rebuilt in code.
+// The battle scenes' common objects and the solo scene, SoloOneSampleScene, rebuilt in code.
 using UnityEngine;
 using UnityEngine.UI;
 

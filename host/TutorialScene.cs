@@ -1,4 +1,4 @@
-// The tutorial, NewPlayerScene (SCENES.md §1 row 3a), rebuilt in code with plain inspector values, and the
+// The tutorial, NewPlayerScene, rebuilt in code with plain inspector values, and the
 // prefabs it fires, drops and shows. Map (x, z): the player starts at (0, -8) and walks up to the marker
 // MiniMapSprite at (0, 0.5); the enemy stands at (0, 10) facing down the x = 0 line, where CeHurt (0, -2)
 // waits for a dodged shot; the six named targets stand 6 apart left and right of the spot (0, 0.64) where the
@@ -15,32 +15,11 @@ namespace Host
     {
         static GameObject TutorialPlayerBullet, TutorialEnemyBullet;
 
-        /// <summary>The tutorial's bullets (inspector references) and the resources it loads by path.</summary>
+        /// <summary>The tutorial's bullets (inspector references); the items, effects and panels it loads by path are the battle's.</summary>
         static void RegisterTutorial()
         {
             TutorialPlayerBullet = TutorialBullet("MachineGun_BulletNewPlayer", 10f);
             TutorialEnemyBullet = TutorialBullet("MachineGun_BulletNewPlayerEnemy", 6f);
-            foreach (string item in new[] { "SItem_0", "PItem_0", "TItem_0" })
-            {
-                GameObject go = Model(item);
-                go.layer = 13;
-                go.tag = "Item";
-                go.AddComponent<ItemData>().ItemType = item;
-                go.AddComponent<SphereCollider>().isTrigger = true;
-                go.AddComponent<ItemRotate>()._Speed = 1f;
-                TutorialRegister("Prefabs/Item/" + item, go);
-            }
-            TutorialRegister("Prefabs/UIPanel/StatePanel", Panel("StatePanel", "Common", g => g.AddComponent<StatePanelManager>()));
-            TutorialRegister("Prefabs/Effect/HealOnce", Model("HealOnce"));
-            TutorialRegister("Prefabs/Effect/BeamupCloudBlue", Model("BeamupCloudBlue"));
-            TutorialRegister("Textures/Joy/2", Blank<Sprite>("2"));
-            TutorialRegister("Textures/Joy/3", Blank<Sprite>("3"));
-        }
-
-        /// <summary>Registers a path that no other stage has registered yet (items, effects, the buff icon are shared).</summary>
-        static void TutorialRegister(string path, Object asset)
-        {
-            if (!Registered.Contains(path)) Register(path, asset);
         }
 
         static GameObject TutorialBullet(string name, float speed)

@@ -23,12 +23,6 @@ public class AIPath
     public void InitByObj(GameObject obj)
     {
         int length = obj.transform.childCount;
-        if (length == 0)
-        {
-            _Waypoints = null;
-            _Index = -1;
-            return;
-        }
         _Waypoints = new Vector3[length];
         for (int i = 0; i < length; i++)
         {

@@ -44,17 +44,12 @@ public class ObjectPool
     }
 
     /// <summary>
-    /// 回收对象. An object the pool did not make is kept under itself, so it is never handed out
-    /// again but DestroyAll still removes it.
+    /// 回收对象 (one that SwpanObject made)
     /// </summary>
     public void DestoryObject(GameObject gameObject)
     {
         gameObject.SetActive(false);
-        GameObject prefab;
-        if (!_Prefabs.TryGetValue(gameObject, out prefab))
-        {
-            prefab = gameObject;
-        }
+        GameObject prefab = _Prefabs[gameObject];
         if (!_Pools.ContainsKey(prefab))
         {
             _Pools.Add(prefab, new List<GameObject>());

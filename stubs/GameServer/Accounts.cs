@@ -179,7 +179,7 @@ namespace GameServer
         void Coins(Session s, string name, int delta)
         {
             Account a = s.Account;
-            if (a != null && a.Coins + (long)delta >= 0 && a.Coins + (long)delta <= int.MaxValue) a.Coins += delta;
+            if (a != null && a.Coins + delta >= 0) a.Coins += delta;
             Send(s, new MsgWriter(name).Int(a == null ? 0 : a.Coins));
         }
 

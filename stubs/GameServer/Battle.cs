@@ -14,9 +14,7 @@
 //       Hit whose shooter is a bot is taken only from the room owner (every client reports it). AIRoleDie/AIRevive are relayed
 //       only when they change the bot's state (every client sends them).
 //   FightResult (push, modes 2 and 3): i winnerTeam, when every fighter of one team is down at once; wins/losses are counted.
-//   OneToOneRoleDie (mode 1, to every member): s deadId, i bestTimeMs, i otherWins, i ownWins, i membersLeft (>= 2 allows replay).
-//   OneAgainGame: when every member asked, the match restarts (clock from 0, all alive) and OneAgainGame, i 0 is pushed.
-//   LeaveFirght / LeaveOneFirght -> name, s id, i 0; the player leaves room and match; the others get RoleDie, s id if it was alive
+//   LeaveFirght -> LeaveFirght, s id, i 0; the player leaves room and match; the others get RoleDie, s id if it was alive
 //       and the result is not out yet.
 using System;
 using System.Collections.Generic;
@@ -36,7 +34,7 @@ namespace GameServer
         {
             Match m = new Match { Mode = room.Mode, StartTicks = Now() };
             foreach (Account a in room.Members)
-                m.Fighters.Add(new Fighter { Id = a.Name, Nick = Short(a.NickSet ? a.Nick : a.Name), Team = room.Team[a], Account = a,
+                m.Fighters.Add(new Fighter { Id = a.Name, Nick = a.NickSet ? a.Nick : a.Name, Team = room.Team[a], Account = a,
                                              Outfit = (string[])a.Outfit.Clone() });
             if (room.Mode == 3)
             {
@@ -53,9 +51,6 @@ namespace GameServer
             m.Map = MakeMap(room.Id);
             return m;
         }
-
-        /// <summary>Keeps the roster well inside the client's 2044-byte frame limit.</summary>
-        static string Short(string s) { return s.Length > 16 ? s.Substring(0, 16) : s; }
 
         MsgWriter Roster(Room room, MsgWriter w)
         {
@@ -114,12 +109,9 @@ namespace GameServer
                         return true;
                     }
                 case "LeaveFirght":
-                case "LeaveOneFirght":
                     if (a != null) LeaveRoomAndMatch(a);
                     Send(s, new MsgWriter(name).Str(s.Who).Int(0));
                     return true;
-                case "OneToOneRoleDie": OneDie(s, a, room, m); return true;
-                case "OneAgainGame": Again(a, room, m); return true;
             }
             if (!AddSender.Contains(name) && !AsIs.Contains(name)) return false;
             if (m == null) return true;                 // not in a match: nothing to relay to
@@ -156,7 +148,7 @@ namespace GameServer
 
         void CheckResult(Room room, Match m)
         {
-            if (m.Winner != 0 || m.Mode == 1) return;
+            if (m.Winner != 0) return;
             for (int team = 1; team <= 2; team++)
             {
                 bool allDown = true;
@@ -172,46 +164,12 @@ namespace GameServer
             }
         }
 
-        /// <summary>Mode 1 (OneSampleScene): the sender died. Reply (to every member): s deadId, i bestTimeMs, i otherWins, i ownWins, i membersLeft.</summary>
-        void OneDie(Session s, Account a, Room room, Match m)
-        {
-            if (a == null) { Send(s, new MsgWriter("OneToOneRoleDie").Str("").Int(0).Int(0).Int(0).Int(0)); return; }
-            int other = 0;
-            if (m != null && SetDead(m, a.Name, true))
-            {
-                a.Losses++;
-                foreach (Fighter f in m.Fighters)
-                    if (f.Account != null && f.Account != a && f.Account.Room == room && !f.Dead) f.Account.Wins++;
-                bool allDown = true;
-                foreach (Fighter f in m.Fighters) if (!f.Dead) allDown = false;
-                if (allDown) m.EndTicks = Now();
-            }
-            if (room != null) foreach (Account o in room.Members) if (o != a) other = Math.Max(other, o.Wins);
-            MsgWriter w = new MsgWriter("OneToOneRoleDie").Str(a.Name).Int(a.BestTime).Int(other).Int(a.Wins).Int(room == null ? 1 : room.Members.Count);
-            Send(s, w);
-            if (room != null) foreach (Account o in room.Members) if (o != a) Send(o, w);
-        }
-
-        void Again(Account a, Room room, Match m)
-        {
-            if (a == null || m == null) return;
-            if (!m.Again.Contains(a)) m.Again.Add(a);
-            foreach (Account member in room.Members) if (!m.Again.Contains(member)) return;
-            m.Again.Clear();
-            m.StartTicks = Now();
-            m.EndTicks = 0;
-            m.Winner = 0;
-            foreach (Fighter f in m.Fighters) f.Dead = false;
-            foreach (Account member in room.Members) Send(member, new MsgWriter("OneAgainGame").Int(0));
-        }
-
         /// <summary>Called when a player leaves room or match: counted as down, the others see RoleDie for it.</summary>
         void LeaveMatch(Account a)
         {
             Room room = a.Room;
             Match m = room == null ? null : room.Match;
             if (m == null) return;
-            m.Again.Remove(a);
             if (m.Winner != 0) return;                  // the result is out: leaving it kills no one
             if (!SetDead(m, a.Name, true)) return;
             MsgWriter w = new MsgWriter("RoleDie").Str(a.Name);

@@ -1,6 +1,6 @@
 // Plain in-memory stand-in of the game server, written for this project from the client's code.
 // This file: the listener on 127.0.0.1, one reader thread per connection, dispatch by message name,
-// and the small API that tests use in-process (new Server(port, minVersion), Start, Port, Stop, Received).
+// and the small API that tests use in-process (new Server(port, minVersion), Start, Port, Stop, ReceivedFrom).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -34,9 +34,6 @@ namespace GameServer
 
         /// <summary>The port listened on (valid after Start).</summary>
         public int Port { get; private set; }
-
-        /// <summary>Raised on the connection's thread for every message: (account name or "" before login, message name).</summary>
-        public event Action<string, string> Received;
 
         /// <summary>Message names received so far from this account's connections (a copy), in arrival order.</summary>
         public List<string> ReceivedFrom(string account)
@@ -96,7 +93,6 @@ namespace GameServer
                 {
                     if (!ReadExactly(s.Socket, head, 4)) break;
                     int len = head[0] | (head[1] << 8) | (head[2] << 16) | (head[3] << 24);
-                    if (len < 0 || len > 1 << 20) break;       // the client never sends this; drop the link
                     byte[] body = new byte[len];
                     if (!ReadExactly(s.Socket, body, len)) break;
                     Handle(s, body);
@@ -138,8 +134,6 @@ namespace GameServer
                 if (!_received.TryGetValue(who, out l)) _received[who] = l = new List<string>();
                 l.Add(name);
             }
-            Action<string, string> ev = Received;
-            if (ev != null) { try { ev(who, name); } catch { } }
             lock (_gate)
             {
                 try { Dispatch(s, name, r); }
@@ -147,11 +141,9 @@ namespace GameServer
             }
         }
 
-        /// <summary>Sends one message; a body over the client's 2044-byte limit is never sent (it would kill the client's reader).</summary>
         void Send(Session s, MsgWriter w)
         {
             if (s == null || s.Dead) return;
-            if (w.Length > MsgWriter.MaxBody) { Say("not sent (body " + w.Length + " bytes > " + MsgWriter.MaxBody + ")"); return; }
             byte[] f = w.Frame();
             lock (s.SendLock)
             {

@@ -69,7 +69,6 @@ namespace GameServer
         public long StartTicks;             // Stopwatch ticks at Fight
         public long EndTicks;               // 0 while running; the clock stops at the result
         public readonly List<Fighter> Fighters = new List<Fighter>();
-        public readonly List<Account> Again = new List<Account>(); // players who asked OneAgainGame
         public int Winner;                  // 0 while running, else the winning team
         public int[][] Map;                 // walls, big trees, small trees: rows of 5 ints
         public Fighter Get(string id) { foreach (Fighter f in Fighters) if (f.Id == id) return f; return null; }

@@ -40,18 +40,12 @@ namespace UnityEngine
 
         public static string PrefsFolder
         {
-            get { return prefsFolder ?? Environment.GetEnvironmentVariable("GAME_PREFS_DIR") ?? Path.Combine(Directory.GetCurrentDirectory(), "prefs"); }
+            get { return prefsFolder ?? Path.Combine(Directory.GetCurrentDirectory(), "prefs"); }
             set { prefsFolder = value; }
         }
 
         public static void SetKey(string name, bool down) { Input.SetKey(name, down); }
         public static void PressKey(string name) { Input.PressKey(name); }
-        public static void SetMouse(Vector3 position, bool leftButton) { Input.SetMouse(position, leftButton); }
-
-        public static IEnumerable<GameObject> SceneObjects
-        {
-            get { var list = new List<GameObject>(); foreach (var r in Engine.Roots) if (!r.destroyed) list.Add(r); return list; }
-        }
 
         public static event Action<string> Logged;
         internal static void RaiseLogged(string line) { Logged?.Invoke(line); }

@@ -28,8 +28,6 @@ namespace UnityEngine
     {
         static readonly HashSet<string> held = new HashSet<string>(), downs = new HashSet<string>(),
             pendingDown = new HashSet<string>(), pulse = new HashSet<string>();
-        static bool mouseHeld, mouseDown, pendingMouseDown;
-        static Vector3 mouse;
 
         // Unity's key names: "a", "7", "[1]", "space", "left shift"; a KeyCode name maps to the same.
         internal static string Normalize(string name)
@@ -51,9 +49,10 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) { return held.Contains(NameOf(key)); }
         public static bool GetKeyDown(string name) { return downs.Contains(Normalize(name)); }
         public static bool GetKeyDown(KeyCode key) { return downs.Contains(NameOf(key)); }
-        public static Vector3 mousePosition { get { return mouse; } }
-        public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
+        // The host has no pointer: the mouse never moves or presses.
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
 
         internal static void SetKey(string name, bool down)
         {
@@ -62,26 +61,18 @@ namespace UnityEngine
             else held.Remove(name);
         }
         internal static void PressKey(string name) { SetKey(name, true); pulse.Add(Normalize(name)); }
-        internal static void SetMouse(Vector3 position, bool left)
-        {
-            mouse = position;
-            if (left && !mouseHeld) pendingMouseDown = true;
-            mouseHeld = left;
-        }
         internal static void BeginFrame()
         {
             downs.Clear(); downs.UnionWith(pendingDown); pendingDown.Clear();
-            mouseDown = pendingMouseDown; pendingMouseDown = false;
         }
         internal static void EndFrame()
         {
             held.ExceptWith(pulse);
-            pulse.Clear(); downs.Clear(); mouseDown = false;
+            pulse.Clear(); downs.Clear();
         }
         internal static void Clear()
         {
             held.Clear(); downs.Clear(); pendingDown.Clear(); pulse.Clear();
-            mouseHeld = mouseDown = pendingMouseDown = false; mouse = Vector3.zero;
         }
     }
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Sockets;
-using System.Threading;
 using GameServer;
 using Host;
 using UnityEngine;
@@ -11,72 +9,6 @@ using Xunit;
 // Job 19: online battles (3v3, 1v1) between the in-process game and a second client that speaks the protocol.
 public class BattleTests
 {
-    /// <summary>A second player: its own connection to the shared server, logged in, reading every message.</summary>
-    sealed class Peer : IDisposable
-    {
-        readonly TcpClient _tcp = new TcpClient();
-        readonly List<KeyValuePair<string, MsgReader>> _seen = new List<KeyValuePair<string, MsgReader>>();
-        public readonly string Id = Harness.NewAccount();
-
-        public Peer()
-        {
-            _tcp.Connect("127.0.0.1", Harness.Server.Port);
-            new Thread(Read) { IsBackground = true }.Start();
-            Send(new MsgWriter("Register").Str(Id).Str("pw").Float(0.4f));
-            Expect("Register");
-            Send(new MsgWriter("Login").Str(Id).Str("pw").Float(0.4f));
-            Expect("Login");
-        }
-
-        public void Send(MsgWriter w) { _tcp.GetStream().Write(w.Frame()); }
-
-        void Read()
-        {
-            try
-            {
-                NetworkStream s = _tcp.GetStream();
-                byte[] len = new byte[4];
-                while (true)
-                {
-                    s.ReadExactly(len);
-                    byte[] body = new byte[BitConverter.ToInt32(len, 0)];
-                    s.ReadExactly(body);
-                    MsgReader r = new MsgReader(body);
-                    string name = r.Str();
-                    lock (_seen) _seen.Add(new KeyValuePair<string, MsgReader>(name, r));
-                }
-            }
-            catch (Exception) { }
-        }
-
-        /// <summary>The first unread message of that name that matches (its reader is past the name), stepping the game meanwhile.</summary>
-        public MsgReader Expect(string name, Func<MsgReader, bool> match = null)
-        {
-            MsgReader found = null;
-            Assert.True(GameHost.StepUntil(() =>
-            {
-                lock (_seen)
-                    for (int i = 0; i < _seen.Count; i++)
-                    {
-                        if (_seen[i].Key != name) continue;
-                        MsgReader copy = new MsgReader(_seen[i].Value.Bytes) { Pos = _seen[i].Value.Pos };
-                        if (match != null && !match(new MsgReader(copy.Bytes) { Pos = copy.Pos })) continue;
-                        _seen.RemoveAt(i);
-                        found = copy;
-                        return true;
-                    }
-                return false;
-            }), "no " + name);
-            return found;
-        }
-
-        public void Dispose()
-        {
-            try { Send(new MsgWriter("Logout")); Thread.Sleep(50); } catch (Exception) { }
-            _tcp.Close();
-        }
-    }
-
     [Fact]
     public void OneVsOneShowsBothFightersTheirMovesAndShotsAndEndsWithTheResultAndCoins()
     {
@@ -93,7 +25,7 @@ public class BattleTests
         Exceptions();
         using (Peer peer = new Peer())
         {
-            Join(peer, 2);
+            peer.Join(2);
             peer.Send(new MsgWriter("StartFight").Int(2));
             peer.Expect("Fight");
             WaitForTheFight("OneAndOneScene", 2);
@@ -153,7 +85,7 @@ public class BattleTests
         Exceptions();
         using (Peer peer = new Peer())
         {
-            Join(peer, 3);
+            peer.Join(3);
             Harness.Run("click ChangeRole/Room/StratButton");
             peer.Expect("Fight");
             WaitForTheFight("SampleScene", 6);
@@ -183,15 +115,6 @@ public class BattleTests
         }
         List<string> thrown = Exceptions();
         Assert.True(thrown.Count == 0, string.Join("\n", thrown));
-    }
-
-    /// <summary>The peer joins the room the game made (the only one of that mode open).</summary>
-    static void Join(Peer peer, int mode)
-    {
-        peer.Send(new MsgWriter("GetRoomList").Float(0).Int(mode));
-        Assert.Equal(1, peer.Expect("GetRoomList").Int());
-        peer.Send(new MsgWriter("EnterRoom").Int(0).Int(mode));
-        Assert.Equal(0, peer.Expect("EnterRoom").Int());
     }
 
     static Player Fighter(string id)

@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using GameServer;
 using FairyGUI;
 using Host;
 using UnityEngine;
@@ -107,5 +111,95 @@ public static class Harness
         Assert.True(GameHost.StepUntil(() => SceneName() == "MainMenu" && Find("MainMenuPanel") != null
             && ObjectsList._Instance._SuitCloth._SuitDefult.Count > 0));
         return name;
+    }
+}
+
+/// <summary>Another player as the server sees it: its own connection to the shared server in the client's framing,
+/// registered and logged in, reading every message.</summary>
+public sealed class Peer : IDisposable
+{
+    readonly TcpClient _tcp = new TcpClient();
+    readonly List<KeyValuePair<string, MsgReader>> _seen = new List<KeyValuePair<string, MsgReader>>();
+    public readonly string Id = Harness.NewAccount();
+
+    public Peer()
+    {
+        _tcp.Connect("127.0.0.1", Harness.Server.Port);
+        new Thread(Read) { IsBackground = true }.Start();
+        Send(new MsgWriter("Register").Str(Id).Str("pw").Float(0.4f));
+        Expect("Register");
+        Send(new MsgWriter("Login").Str(Id).Str("pw").Float(0.4f));
+        Expect("Login");
+    }
+
+    public void Send(MsgWriter w) { _tcp.GetStream().Write(w.Frame()); }
+
+    void Read()
+    {
+        try
+        {
+            NetworkStream s = _tcp.GetStream();
+            byte[] len = new byte[4];
+            while (true)
+            {
+                s.ReadExactly(len);
+                byte[] body = new byte[BitConverter.ToInt32(len, 0)];
+                s.ReadExactly(body);
+                MsgReader r = new MsgReader(body);
+                string name = r.Str();
+                lock (_seen) _seen.Add(new KeyValuePair<string, MsgReader>(name, r));
+            }
+        }
+        catch (Exception) { }
+    }
+
+    /// <summary>The first unread message of that name that matches (its reader is past the name), stepping the game meanwhile.</summary>
+    public MsgReader Expect(string name, Func<MsgReader, bool> match = null)
+    {
+        MsgReader found = null;
+        Assert.True(GameHost.StepUntil(() =>
+        {
+            lock (_seen)
+                for (int i = 0; i < _seen.Count; i++)
+                {
+                    if (_seen[i].Key != name) continue;
+                    MsgReader copy = new MsgReader(_seen[i].Value.Bytes) { Pos = _seen[i].Value.Pos };
+                    if (match != null && !match(new MsgReader(copy.Bytes) { Pos = copy.Pos })) continue;
+                    _seen.RemoveAt(i);
+                    found = copy;
+                    return true;
+                }
+            return false;
+        }), "no " + name);
+        return found;
+    }
+
+    /// <summary>Joins the newest listed room of the mode, as the room panel does (GetRoomList, then EnterRoom by position).</summary>
+    public void Join(int mode)
+    {
+        Send(new MsgWriter("GetRoomList").Float(0).Int(mode));
+        int n = Expect("GetRoomList").Int();
+        Send(new MsgWriter("EnterRoom").Int(n - 1).Int(mode));
+        Assert.Equal(0, Expect("EnterRoom").Int());
+    }
+
+    /// <summary>The member names of the next GetRoomInfo push.</summary>
+    public string[] Members()
+    {
+        MsgReader r = Expect("GetRoomInfo");
+        List<string> names = new List<string>();
+        for (int i = r.Int(); i > 0; i--)
+        {
+            names.Add(r.Str());
+            for (int k = 0; k < 4; k++) r.Int();
+            r.Str();
+        }
+        return names.ToArray();
+    }
+
+    public void Dispose()
+    {
+        try { Send(new MsgWriter("Logout")); Thread.Sleep(50); } catch (Exception) { }
+        _tcp.Close();
     }
 }

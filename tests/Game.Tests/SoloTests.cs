@@ -17,7 +17,7 @@ public class SoloTests
         ObjectPool.GetInstance()._Pools.Clear();   // a new process starts with an empty pool
         GameHost.Step();                           // the menu's Start binds the mode list
         Harness.Run("item MainMenuPanel/ModeList 2");
-        if (!GameHost.StepUntil(() => Harness.Find("ChangeRole") != null)) Assert.Fail(GameHost.Run("show").Substring(0, 300) + " sel " + GameMag.SelectScene());
+        Assert.True(GameHost.StepUntil(() => Harness.Find("ChangeRole") != null));
         Harness.Run("click ChangeRole/PrepareBtn");
         Assert.True(GameHost.StepUntil(() => Harness.SceneName() == Scenes.Solo && Harness.Find("GameMainPanel") != null));
         // The random map may put a wall on the spot; the shots below want a clear one.
