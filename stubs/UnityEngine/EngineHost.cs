@@ -1,6 +1,5 @@
 // Plain stand-in of the Unity engine written for this project: EngineHost, the entry points through which the host does Unity's part.
 using System;
-using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
