@@ -139,13 +139,13 @@ public class AI : MonoBehaviour
     void InitWaypoint()
     {
         GameObject g = GameObject.Find("WaypointContainer");
-        if (g)
+        if (g && g.transform.childCount > 0)
         {
             path.InitByObj(g);
         }
 
-        // Without a WaypointContainer the path is never initialised from the scene.
-        if (g && g.transform.GetChild(0)!=null)
+        // Without a WaypointContainer, or with an empty one, the path is never initialised from the scene.
+        if (g && g.transform.childCount > 0)
         {
             Vector3 v = g.transform.GetChild(0).position;
         }
@@ -229,16 +229,18 @@ public class AI : MonoBehaviour
         float delta = Time.time - _LastUpdateWaypointTime;
         if (delta < _UpdateWaypointInterval) return;
 
-        _LastSearchTargetTime = Time.time;
+        _LastUpdateWaypointTime = Time.time;
 
         if (path._Waypoints == null || path._IsFinish)
         {
             GameObject g = GameObject.Find("WaypointContainer");
+            if (g == null) return;
             int num = g.transform.childCount;
             if (num == 0) return;
             // The integer Random.Range excludes its maximum, so the index runs from 0 to num-1.
             int random = Random.Range(0, num);
             Vector3 v = g.transform.GetChild(random).position;
+            path._Waypoint = v;
         }
     }
 
@@ -250,6 +252,7 @@ public class AI : MonoBehaviour
         if (_Target == null)
         {
             ChangeStatus(Status.Patrol);
+            return;
         }
 
         // This runs at most once per _UpdateWaypointInterval (2 s by default). Because the timer
@@ -268,12 +271,13 @@ public class AI : MonoBehaviour
         if (_ItemTarget == null)
         {
             ChangeStatus(Status.Patrol);
+            return;
         }
 
         float delta = Time.time - _LastUpdateWaypointTime;
         if (delta < _UpdateWaypointInterval) return;
         _LastUpdateWaypointTime = Time.time;
-        Vector3 targetPosition = _Target.transform.position;
+        Vector3 targetPosition = _ItemTarget.transform.position;
     }
     //帮助死亡队友
     void HelpDieFriend()
@@ -281,12 +285,13 @@ public class AI : MonoBehaviour
         if (_FriendDieTarget == null)
         {
             ChangeStatus(Status.Patrol);
+            return;
         }
 
         float delta = Time.time - _LastUpdateWaypointTime;
         if (delta < _UpdateWaypointInterval) return;
         _LastUpdateWaypointTime = Time.time;
-        Vector3 targetPosition = _Target.transform.position;
+        Vector3 targetPosition = _FriendDieTarget.transform.position;
     }
 
    
@@ -356,9 +361,9 @@ public class AI : MonoBehaviour
         Vector3 v = transform.position;
         Vector3 tarV = _ItemTarget.transform.position;
        
-        // An item counts as reached only when the two positions are exactly equal. Only "TItem_0"
+        // An item counts as reached within 1 unit, where the two bodies touch. Only "TItem_0"
         // calls PlayerItem; any other type is simply dropped as a target.
-        if (Vector3.Distance(tarV, v) == 0)
+        if (Vector3.Distance(tarV, v) < 1)
         { if (p.ItemType == "TItem_0")
             {
                 gameObject.GetComponent<Player>().PlayerItem();

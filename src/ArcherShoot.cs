@@ -53,7 +53,7 @@ public class ArcherShoot : MonoBehaviour
             _QuaNew = qua.eulerAngles + new Vector3(0, -30, 0);
             for (int i = 0; i < 3; i++)
             {
-                BulletManager._Instance.SendNetCreateObtject(_Weapon._WeaponData._ID, _Weapon._WeaponData._Team, _Weapon._Level2._BulletPre, pos.position, Quaternion.Euler(_QuaNew + new Vector3(0, 30 * i, 0)));
+                BulletManager._Instance.SendNetCreateObtject(_Weapon._WeaponData._ID, _Weapon._WeaponData._Team, _Weapon._Level3._BulletPre, pos.position, Quaternion.Euler(_QuaNew + new Vector3(0, 30 * i, 0)));
             }
             _PlayerAM.ShootAni(_Weapon._Level3._AniAttacks, _Weapon._Level3._ShootAniSpeed);
             _ShootTime = Time.time;

@@ -145,9 +145,10 @@ public class BuildingAction : MonoBehaviour
                 return;
 
             //掉落物品 //随机位置有偏差            
-            float PosXPlus = this.transform.position.x + Random.Range(1, 2);
+            // The integer Random.Range leaves out its maximum, so the offset is 1 or 2.
+            float PosXPlus = this.transform.position.x + Random.Range(1, 3);
             float PosYPlus = this.transform.position.y;
-            float PosZPlus = this.transform.position.z + Random.Range(1, 2);
+            float PosZPlus = this.transform.position.z + Random.Range(1, 3);
 
             Vector3 pos = new Vector3(PosXPlus, PosYPlus, PosZPlus);
             Vector3 rot = transform.eulerAngles;

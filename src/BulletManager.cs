@@ -34,9 +34,10 @@ public class BulletManager : MonoBehaviour {
             }
 
             //机器人自己判断
-            if (GameObject.Find(bulletData._ID).GetComponent<Player>()._CtrlType == Player.CtrlType.Computer) {
-                // Computer-controlled shooters report their own hits; this lookup expects a scene
-                // object named exactly as the bullet's _ID.
+            GameObject shooter = GameObject.Find(bulletData._ID);
+            if (shooter != null && shooter.GetComponent<Player>()._CtrlType == Player.CtrlType.Computer && !beAttackPlayer._PlayerState._IsInvincible) {
+                // Computer-controlled shooters report their own hits; this lookup finds the scene
+                // object named exactly as the bullet's _ID, which is gone once that shooter has left.
                 NetEvent._Instant.SendData(new object[] { "Hit", bulletData._ID, beAttackPlayer._Id, damage });
             }
         }

@@ -38,7 +38,7 @@ public class CamerManager : MonoBehaviour {
         // Horizontal offset from the target at angle _Rot on the XZ plane. With the defaults, 0.04
         // * cos(0.5236) ≈ 0.0346.
         float tmpDist = _Distance * Mathf.Cos(_Roll);
-        float height = _Distance * Mathf.Sign(_Roll);
+        float height = _Distance * Mathf.Sin(_Roll);
 
         tmpVec.x = targetPos.x + tmpDist * Mathf.Cos(_Rot);
         tmpVec.z = targetPos.z + tmpDist * Mathf.Sin(_Rot);

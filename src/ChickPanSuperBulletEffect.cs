@@ -15,7 +15,8 @@ public class ChickPanSuperBulletEffect : MonoBehaviour {
 
         _BD = GetComponent<BulletData>();
 
-        if (BattleManager._Instance != null) {
+        // The owner may have died or left before the effect spawned; then it stays where it is.
+        if (BattleManager._Instance != null && BattleManager._Instance.GetSameIDPlayer(_BD._ID) != null) {
 
             _Parent = BattleManager._Instance.GetSameIDPlayer(_BD._ID).transform;
             transform.SetParent(_Parent);

@@ -88,6 +88,11 @@ public class Connection
         try
         {
             int count = _Socket.EndReceive(asyncResult);
+            // Zero bytes means the server closed the link: end the loop as for any other failure.
+            if (count == 0)
+            {
+                throw new SocketException((int)SocketError.ConnectionReset);
+            }
             // New bytes land after any partial message that ProcessData left at the front. The
             // next BeginReceive starts at this offset.
             _BuffCount = _BuffCount + count;
@@ -97,8 +102,8 @@ public class Connection
         }
         catch (Exception e)
         {
-            // Any failure here, including an invalid length thrown by ProcessData, ends the
-            // receive loop, because BeginReceive is not called again.
+            // Any failure here, including an invalid length thrown by ProcessData or a closed link,
+            // ends the receive loop, because BeginReceive is not called again.
             TipManager._Instance.ShowTip("已断开与服务器的链接");
             Debug.LogError("[ReceiveCb]失败" + e.Message);
             _Status = Status.None;

@@ -33,6 +33,15 @@ public class CreateLodingBuild : MonoBehaviour
         NetMgr._SrvConn._MsgDist.AddListener("BuildCommonTree", RecvCreateCommonTree);
         StartCreateBuildAndItem();
     }
+    /// <summary>
+    /// A map left before its lists arrive takes its listeners with it.
+    /// </summary>
+    void OnDestroy()
+    {
+        NetMgr._SrvConn._MsgDist.DelListenter("Build", RecvCreateWallBuild);
+        NetMgr._SrvConn._MsgDist.DelListenter("BuildBigTree", RecvCreateBigTree);
+        NetMgr._SrvConn._MsgDist.DelListenter("BuildCommonTree", RecvCreateCommonTree);
+    }
     public void RecvCreateBigTree(ProtocolBase protocolBase)
     {
         // The listener is removed first, so a second broadcast of the same list does not place

@@ -184,14 +184,19 @@ public class FirecrackerSuperBullet : MonoBehaviour
     /// </summary>
     void Booo()
     {
+        // _DelTime is zeroed below, so a second trigger in the same step (the collider goes only
+        // at the end of the frame) finds it exploded already.
+        if (_DelTime == 0)
+        {
+            return;
+        }
         AudioManager._Instance.BattleSoundEffect("FirecrackerExplode", _Player.transform.position);
 
         BulletManager._Instance.BulletExtraDamage(_BulletData, _Player.transform);
 
         if (GetComponent<Collider>() != null)
         {
-            // Removing the collider first stops further trigger events from calling Booo again
-            // before the object is destroyed.
+            // Removing the collider stops trigger events in later steps.
             Destroy(GetComponent<Collider>());
         }
 

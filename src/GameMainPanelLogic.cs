@@ -22,6 +22,10 @@ public class GameMainPanelLogic : MonoBehaviour
     private Timer timer;
     private float timeSpend;
     /// <summary>
+    /// Runs from StartTimer; each tick reads the time spent from it.
+    /// </summary>
+    private System.Diagnostics.Stopwatch _Watch = new System.Diagnostics.Stopwatch();
+    /// <summary>
     /// Filled by the local timer as hour, minute, second, millisecond, then total milliseconds.
     /// </summary>
     public int[] _Times = new int[5];
@@ -70,16 +74,16 @@ public class GameMainPanelLogic : MonoBehaviour
 
     private void OnTimedEvent(object sender, ElapsedEventArgs e)
     {
-        // Each 1 ms tick adds 0.001 seconds, so timeSpend is in seconds. Ticks are rarely really 1
-        // ms, so this count drifts from wall time.
-        timeSpend += 0.001f;
+        // Each tick reads the seconds spent since StartTimer, so the count keeps to wall time
+        // however far apart the ticks really are.
+        timeSpend = (float)_Watch.Elapsed.TotalSeconds;
         hour = (int) timeSpend / 3600;
         minute = ((int) timeSpend - hour * 3600) / 60;
         second = (int) timeSpend - hour * 3600 - minute * 60;
         // Two digits of the fraction, so this is hundredths of a second (0 to 99), not
-        // milliseconds, although _CountTime adds it as milliseconds.
+        // milliseconds; _CountTime adds it as ten milliseconds each.
         millisecond = (int) ((timeSpend - (int) timeSpend) * 100);
-        _CountTime = 3600000 * hour + minute * 60000 + second * 1000 + millisecond;
+        _CountTime = 3600000 * hour + minute * 60000 + second * 1000 + millisecond * 10;
         _Times[0] = hour;
         _Times[1] = minute;
         _Times[2] = second;
@@ -118,8 +122,17 @@ public class GameMainPanelLogic : MonoBehaviour
         // leaves both running.
         timer = null;
         timer = new Timer(1);
+        _Watch.Restart();
         SetTimer();
         timer.Start();
+    }
+
+    /// <summary>
+    /// The timer's thread would go on ticking into a destroyed panel, so it ends with it.
+    /// </summary>
+    private void OnDestroy()
+    {
+        EndTimer();
     }
 
     public void SetFriendHead(GButton[] friend, List<GameObject> friendList)
@@ -281,18 +294,21 @@ public class GameMainPanelLogic : MonoBehaviour
     //离开战场按钮
     public void OnBackMenuClick()
     {
-        ObjectPool.GetInstance().DestroyAll();
-        ObjectPool.GetInstance()._Pools.Clear();
-        // The one-vs-one scene must wait for the server reply before it leaves. Solo loads the
-        // menu at once, and other scenes do nothing here.
+        // Solo clears the pool and loads the menu at once. The battles on the server leave the
+        // match first and wait for its reply, which clears the pool and stops the timers.
         if (GameMag.SelectScene() == GameMag._OneSampleScene)
         {
-            OneBattleManager.timers.Stop();
             NetEvent._Instant.SendData(OnLeavFirghtBack, "LeaveOneFirght");
         }
         else if (GameMag.SelectScene() == GameMag._SoloOneSampleScene)
         {
+            ObjectPool.GetInstance().DestroyAll();
+            ObjectPool.GetInstance()._Pools.Clear();
             SMGameEnvironment.Instance.SceneManager.LoadScreen(GameMag._MainMenu);
+        }
+        else
+        {
+            NetEvent._Instant.SendData(OnLeavFirghtBack, "LeaveFirght");
         }
     }
 
@@ -306,6 +322,8 @@ public class GameMainPanelLogic : MonoBehaviour
         var leftCamp = protocol.GetInt(start, ref start);
         if (leftCamp == 0)
         {
+            ObjectPool.GetInstance().DestroyAll();
+            ObjectPool.GetInstance()._Pools.Clear();
             OneBattleManager.timers.Stop();
             GC.Collect();
             SceneManager.LoadScene("MainMenu");

@@ -98,11 +98,12 @@ public class LoginScene : MonoBehaviour
 			{
 				AudioManager._Instance.OnClickSoundEffect("Click");
 				TipManager._Instance.ShowTip("连接服务器失败！");
+				return;
 			}
 		}
-		//储存登录的user和password
+		//储存登录的user; the password is not kept, and one that an earlier login kept is removed
 		PlayerPrefs.SetString("name", _UserNameLogin.text);
-		PlayerPrefs.SetString("password",_PassWordLogin.text);
+		PlayerPrefs.DeleteKey("password");
 		//消息组合
 		ProtocolBytes protocol = new ProtocolBytes();
 		//消息名字
@@ -215,6 +216,7 @@ public class LoginScene : MonoBehaviour
 			if (!(NetMgr._SrvConn.Connect(_Host, _Port)))
 			{
 				TipManager._Instance.ShowTip("连接服务器失败！");
+				return;
 			}
 		}
 		//注册消息组合
@@ -254,6 +256,7 @@ public class LoginScene : MonoBehaviour
 		else if (result == 2)
 		{
 			ShowVersionIE(1);
+			return;
 		}
 		else
 		{

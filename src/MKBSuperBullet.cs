@@ -79,9 +79,8 @@ public class MKBSuperBullet : MonoBehaviour
             // its axis.
             Vector3 localMousePos = transform.rotation * new Vector3(0, 0, Mathf.Abs(x)) + transform.position;//碰撞的点           
 
-            // Stores the latest contact per player; JudeCollisionPoint reads this entry, so the
-            // "Trigger" child must enter before the model collider or the dictionary lookup
-            // throws.
+            // Stores the latest contact per player; JudeCollisionPoint reads this entry when the
+            // model collider enters.
             if (_ColliPoint.ContainsKey(_Player0))
             {
                 _ColliPoint[_Player0] = localMousePos;
@@ -112,7 +111,13 @@ public class MKBSuperBullet : MonoBehaviour
         Transform _targetTransform = beAttackPlayer.transform;
         Vector3 localMousePos;//掉落的点
         float cosSign;//x，z轴偏移量
-        Vector3 virtualMousePos = _ColliPoint[beAttackPlayer];
+        Vector3 virtualMousePos;
+        // A model collider that meets the beam before its "Trigger" child has no contact point
+        // yet: the player's own position stands for it, which pushes in the +1 direction.
+        if (!_ColliPoint.TryGetValue(beAttackPlayer, out virtualMousePos))
+        {
+            virtualMousePos = _targetTransform.position;
+        }
         Vector3 disPos = virtualMousePos - _targetTransform.position;
         // Player exactly on the contact point: default to pushing in the +1 direction.
         if (disPos.z == 0 && disPos.x == 0)

@@ -77,8 +77,8 @@ public class MachineGunShoot : MonoBehaviour
 
         if (Time.time - _ShootTime > _ShootSpeed[1])
         {
-            BulletManager._Instance.SendNetCreateObtject(_Weapon._WeaponData._ID, _Weapon._WeaponData._Team, _Weapon._Level1._BulletPre, _PosNew[0], qua);
-            BulletManager._Instance.SendNetCreateObtject(_Weapon._WeaponData._ID, _Weapon._WeaponData._Team, _Weapon._Level1._BulletPre, _PosNew[1], qua);
+            BulletManager._Instance.SendNetCreateObtject(_Weapon._WeaponData._ID, _Weapon._WeaponData._Team, _Weapon._Level2._BulletPre, _PosNew[0], qua);
+            BulletManager._Instance.SendNetCreateObtject(_Weapon._WeaponData._ID, _Weapon._WeaponData._Team, _Weapon._Level2._BulletPre, _PosNew[1], qua);
             ChangeShootTime();
             _ShootTime = Time.time;
         }

@@ -16,9 +16,9 @@ public class NetMgr
     }
     public static ProtocolBase GetHeatBeatProtocol()
     {
-        // The body is the single string "Logout".
+        // The body is the single string "HeatBeat", the name the heartbeat timer sends.
         ProtocolBytes protocol = new ProtocolBytes();
-        protocol.AddString("Logout");
+        protocol.AddString("HeatBeat");
         return protocol;
     }
 }

@@ -19,7 +19,9 @@ public class ObjectPools : MonoBehaviour
     /// </summary>
     public static ObjectPools GetInstace()
     {
-        if (_Instaces == null)
+        // A component made with new has no object behind it and compares equal to null, so the
+        // reference itself is tested.
+        if (ReferenceEquals(_Instaces, null))
         {
             _Instaces = new ObjectPools();
         }

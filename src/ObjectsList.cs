@@ -120,6 +120,8 @@ public class ObjectsList : MonoBehaviour
         if (index == 0)
         {
             label.icon = "Textures/Other/EmptyIcon";
+            label.title = string.Empty;
+            label.GetController("ShowPaid").selectedIndex = 0;
         }
         else
         {

@@ -44,12 +44,9 @@ public class OptionPanelLogic : MonoBehaviour
         }
     }
     public void OnQuitBattleClick(){
-        // The OneSample scene needs the pool cleared, the timers stopped and a server notice, and
-        // the scene changes only when the reply arrives.
+        // The OneSample scene sends a server notice; the pool is cleared, the timers stopped and
+        // the scene changed only when the reply accepts.
         if(GameMag.SelectScene() == GameMag._OneSampleScene){
-            ObjectPool.GetInstance().DestroyAll();
-            ObjectPool.GetInstance()._Pools.Clear();
-            OneBattleManager.timers.Stop();
             GC.Collect();
             // The scene change is left to OneLeaveFirghtBack so it happens only after the server
             // accepts.
@@ -77,7 +74,9 @@ public class OptionPanelLogic : MonoBehaviour
         // Any result other than 0 keeps the player in the battle, and the flag is not set.
         if(result == 0){//设置表明退出游戏 后续会销毁游戏相关类
             _IsLeaveF = true;
+            ObjectPool.GetInstance().DestroyAll();
             ObjectPool.GetInstance()._Pools.Clear();
+            OneBattleManager.timers.Stop();
             GC.Collect();
             SMGameEnvironment.Instance.SceneManager.LoadScreen("MainMenu");
         }

@@ -309,14 +309,15 @@ public class PlayerBuff : MonoBehaviour
         else
         {
             _BuffSpeedList.Remove(type);
-            // Multiplier is dropped only when the last overlapping timer of this type ends.
+            // Multiplier and status icon are dropped only when the last overlapping timer of this
+            // type ends.
             if (!_BuffSpeedList.Contains(type))
             {
                 _BuffSpeedDic.Remove(type);
-            }
-            if (GetStatePanelManager(type) != null)
-            {
-                GetStatePanelManager(type).ReSetKeeptime(0);
+                if (GetStatePanelManager(type) != null)
+                {
+                    GetStatePanelManager(type).ReSetKeeptime(0);
+                }
             }
 
         }

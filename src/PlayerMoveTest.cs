@@ -15,19 +15,19 @@ public class PlayerMoveTest : MonoBehaviour
     {
         if (Input.GetKey("w"))
         {
-            transform.Translate(transform.forward * Time.deltaTime * _Speed);
+            transform.Translate(Vector3.forward * Time.deltaTime * _Speed);
         }
         if (Input.GetKey("s"))
         {
-            transform.Translate(-transform.forward * Time.deltaTime * _Speed);
+            transform.Translate(-Vector3.forward * Time.deltaTime * _Speed);
         }
         if (Input.GetKey("a"))
         {
-            transform.Translate(-transform.right * Time.deltaTime * _Speed);
+            transform.Translate(-Vector3.right * Time.deltaTime * _Speed);
         }
         if (Input.GetKey("d"))
         {
-            transform.Translate(transform.right * Time.deltaTime * _Speed);
+            transform.Translate(Vector3.right * Time.deltaTime * _Speed);
         }
     }
 }

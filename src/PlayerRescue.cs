@@ -52,9 +52,9 @@ public class PlayerRescue : MonoBehaviour
                 {
                     _Audio = AudioManager._Instance.BattleSoundEffect("heartbeat", transform);
                     _Audio.transform.SetParent(transform);
-                    _Audio.transform.position = Vector3.zero;
+                    _Audio.transform.localPosition = Vector3.zero;
                 }
-                else
+                else if (!_Audio.GetComponent<AudioSource>().isPlaying)
                 {
                     _Audio.GetComponent<AudioSource>().Play();
                 }

@@ -62,11 +62,12 @@ public class RoomPanelLogic : MonoBehaviour
         if (gButton.selected)
         {
             controller.selectedIndex = 1;
-            // The server request is sent only when RefreshTime allows it. Otherwise RankItem still
-            // runs and waits on _IsBackFinish, so it shows the last list if one arrived, or waits
-            // until a reply comes.
+            // The server request is sent only when RefreshTime allows it, and RankItem then waits
+            // for its reply. Otherwise RankItem still runs and waits on _IsBackFinish, so it shows
+            // the last list if one arrived, or waits until a reply comes.
             if (RefreshTime._Instance.Rank())
             {
+                _IsBackFinish = false;
                 NetEvent._Instant.SendData(BackRankTime, "RankTime");
                 Debug.LogError("更新");
             }
@@ -586,7 +587,8 @@ public class RoomPanelLogic : MonoBehaviour
         int num = proto.GetInt(start, ref start);
         // With no rooms listed, a room is created. Otherwise each entry (index, player count) is
         // tried in order. The loop stops at the first join request, and a room is created only if
-        // no join was requested.
+        // no join was requested for this list.
+        IsEnterRoom = false;
         if (num == 0)
         {
             ProtocolBytes proS = new ProtocolBytes();
@@ -616,7 +618,7 @@ public class RoomPanelLogic : MonoBehaviour
                 int numofp = proto.GetInt(start, ref start);
                 GenerateRoomUnit(i, index, numofp);
                 // IsEnterRoom is set when the join request is sent, not when it succeeds. A failed
-                // join in OnJoinBack therefore neither retries nor creates a room.
+                // join in OnJoinBack therefore neither retries nor creates a room until the next list.
                 if (IsEnterRoom)
                 {
                     return;

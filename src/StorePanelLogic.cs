@@ -268,7 +268,7 @@ public class StorePanelLogic : MonoBehaviour
     }
     /// <summary>
     /// The back accessory page holds items of two kinds, told apart by the prefix before "_":
-    /// "BackAcc" goes to the back slot and "ArmRUAcc" to the overhead slot, with the same index.
+    /// "BackAcc" goes to the back slot and "ArmRUAcc" to the arm slot, both taken from this page's list.
     /// </summary>
     private void ChangeOtherAcc(int itemindex)
     {
@@ -285,7 +285,7 @@ public class StorePanelLogic : MonoBehaviour
                 ChangeBackAcc(itemindex);
                 break;
             case "ArmRUAcc":
-                ChangeOverHeadAcc(itemindex);
+                ChangeArmRUAcc(itemindex);
                 break;
             default:
                 break;
@@ -322,6 +322,14 @@ public class StorePanelLogic : MonoBehaviour
     private void ChangeBackAcc(int itemindex)
     {
         string itemname = ObjectsList._Instance.ChangeBuyBackAcc(itemindex, _PlayerOptions);
+        AddBuyDic(ObjectsList._Instance._PaidCloth._BackAcc, "BackAcc", 4 + "_" + itemindex, itemname);
+    }
+    /// <summary>
+    /// An arm accessory is sold on the back accessory page, so it is previewed and bought as that page's item.
+    /// </summary>
+    private void ChangeArmRUAcc(int itemindex)
+    {
+        string itemname = ObjectsList._Instance.ChangeBuyArmRUAcc(itemindex, _PlayerOptions);
         AddBuyDic(ObjectsList._Instance._PaidCloth._BackAcc, "BackAcc", 4 + "_" + itemindex, itemname);
     }
     private void ChangeOverHeadAcc(int itemindex)

@@ -52,8 +52,10 @@ public class Sys : MonoBehaviour
 
 
         byte[] seedBuffer = new byte[sizeof(Int32)];
-        RNGCryptoServiceProvider sed = new RNGCryptoServiceProvider();
-        sed.GetBytes(seedBuffer);
+        using (RNGCryptoServiceProvider sed = new RNGCryptoServiceProvider())
+        {
+            sed.GetBytes(seedBuffer);
+        }
         Int32 Seed = BitConverter.ToInt32(seedBuffer, 0);
         System.Random rm = new System.Random(Seed);
 
@@ -149,8 +151,10 @@ public class Sys : MonoBehaviour
     {
         //随机数种子
         byte[] seedBuffer = new byte[sizeof(Int32)];
-        RNGCryptoServiceProvider sed = new RNGCryptoServiceProvider();
-        sed.GetBytes(seedBuffer);
+        using (RNGCryptoServiceProvider sed = new RNGCryptoServiceProvider())
+        {
+            sed.GetBytes(seedBuffer);
+        }
         Int32 Seed = BitConverter.ToInt32(seedBuffer, 0);
         System.Random rd = new System.Random(Seed);
         return rd.Next(min, max);

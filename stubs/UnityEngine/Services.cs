@@ -160,6 +160,10 @@ namespace UnityEngine
         {
             lock (typeof(PlayerPrefs)) { Values[key] = value ?? ""; Save(); }
         }
+        public static void DeleteKey(string key)
+        {
+            lock (typeof(PlayerPrefs)) { if (Values.Remove(key)) Save(); }
+        }
     }
 
     public class TextAsset : Object
