@@ -57,6 +57,11 @@ public class BattleTests
             Harness.Run("click GameMainPanel/ItemButton");
             Assert.True(GameHost.StepUntil(() => mine._PlayerHp == mineBefore));
 
+            // A shot from a fighter who has gone (no object by its id) hits me and ends like any other.
+            mine.NetShoot(mine.transform.position, Vector3.zero, Bullet(), his._Team, "Gone");
+            Assert.True(GameHost.StepUntil(() => !UnityEngine.Object.FindObjectsOfType<BulletData>().Any(b => b._ID == "Gone")));
+            Assert.Empty(Exceptions());
+
             // A building's drop reported by the other client appears here; the server's clock runs.
             int items = GameObject.FindGameObjectsWithTag("Item").Length;
             peer.Send(new MsgWriter("BuildCreateItem").Str("PItem_0").Float(5).Float(0).Float(5).Float(0).Float(0).Float(0));
@@ -107,6 +112,19 @@ public class BattleTests
             peer.Expect("AIRevive", r => r.Str() == "AI_1");
             Assert.Equal(bot._Weapon._WeaponData._PlayerHp, bot._PlayerHp);
 
+            // An enemy bot's shot reaches me while a hit has made me invincible: no hit is reported for it.
+            Player mine = Fighter(me);
+            Player enemy = BattleManager._Instance._EnemyList.Select(g => g.GetComponent<Player>()).First(p => p._AI != null);
+            float hp = mine._PlayerHp;
+            peer.Send(new MsgWriter("Hit").Str(peer.Id).Str(me).Float(1f));
+            Assert.True(GameHost.StepUntil(() => mine._PlayerHp < hp));
+            mine.NetShoot(mine.transform.position, Vector3.zero, Bullet(), enemy._Team, enemy._Id);
+            for (int i = 0; i < 3; i++) GameHost.Step();
+            Harness.Run("stick Move 1 0");          // a message of mine after the shot's frame
+            peer.Expect("UI", r => r.Str() == me);
+            Harness.Run("stick Move");
+            Assert.False(peer.Saw("Hit", r => r.Str() == enemy._Id && r.Str() == me));
+
             // Leaving from the options: the other side sees me fall, and I am back at the menu.
             Harness.Run("click GameMainPanel/OptionsButton");
             Harness.Run("click OptionsPanel/QuitBattleButton");
@@ -115,6 +133,12 @@ public class BattleTests
         }
         List<string> thrown = Exceptions();
         Assert.True(thrown.Count == 0, string.Join("\n", thrown));
+    }
+
+    /// <summary>A level-1 machine gun bullet, by the name the relayed shots use.</summary>
+    static string Bullet()
+    {
+        return Sys._Instance.GetWeaponName(Sys._Instance.MarryName("MachineGun_Bullet"));
     }
 
     static Player Fighter(string id)

@@ -174,6 +174,13 @@ public sealed class Peer : IDisposable
         return found;
     }
 
+    /// <summary>Whether an unread message of that name matches, without stepping or waiting.</summary>
+    public bool Saw(string name, Func<MsgReader, bool> match)
+    {
+        lock (_seen)
+            return _seen.Exists(m => m.Key == name && match(new MsgReader(m.Value.Bytes) { Pos = m.Value.Pos }));
+    }
+
     /// <summary>Joins the newest listed room of the mode, as the room panel does (GetRoomList, then EnterRoom by position).</summary>
     public void Join(int mode)
     {

@@ -110,6 +110,16 @@ public class ProtocolTests
         }
         conn.Close();
         Harness.EndHeartbeat(conn);
+
+        // The server closing the link ends the loop too.
+        Connection closed = new Connection();
+        closed._Protocol = new ProtocolBytes();
+        Assert.True(closed.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port));
+        listener.AcceptSocket().Close();
+        WaitFor(() => closed._Status == Connection.Status.None);
+        Assert.Equal(Connection.Status.None, closed._Status);
+        closed.Close();
+        Harness.EndHeartbeat(closed);
         listener.Stop();
     }
 

@@ -64,6 +64,19 @@ public class RoomTests
             GComponent row = Row(rows, other.Id);
             Assert.Equal("777", row.GetChild("Score").text);
             Assert.Equal("01:23:45", row.GetChild("Time").text);
+            // Closed, a better score stored, opened again once a new request is allowed: the list is the new reply's.
+            Harness.Run("click ChangeRole/RankBtn");
+            other.Send(new MsgWriter("SetPlayerTime").Int(90000).Int(999));
+            other.Send(new MsgWriter("RankTime"));
+            other.Expect("RankTime");
+            Assert.True(GameHost.StepUntil(() => Time.time > 10.2f, 20));
+            // The reply comes a few frames after the request, as over a real network: the server waits meanwhile.
+            lock (typeof(Server).GetField("_gate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Harness.Server))
+            {
+                Harness.Run("click ChangeRole/RankBtn");
+                for (int i = 0; i < 3; i++) GameHost.Step();
+            }
+            Assert.True(GameHost.StepUntil(() => Row(rows, other.Id) != null && Row(rows, other.Id).GetChild("Score").text == "999"));
         }
     }
 
@@ -110,7 +123,11 @@ public class RoomTests
         Harness.Run("click ChangeRole/PrepareBtn");
         Assert.True(GameHost.StepUntil(() => room.GetChild("Room").asCom.GetChild("MyName0").text == name));
         Harness.Run("click ChangeRole/Room/StratButton");
-        Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "SampleScene"));
+        Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "SampleScene" && Harness.Find("GameMainPanel") != null));
+        // The HUD's back-menu button leaves the match.
+        Harness.Run("click GameMainPanel/backMenuBtn");
+        Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "MainMenu"));
+        Assert.Contains("LeaveFirght", Harness.Server.ReceivedFrom(name));
         QuitTheMatch(name);
     }
 

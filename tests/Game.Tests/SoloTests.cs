@@ -61,6 +61,14 @@ public class SoloTests
         GameHost.Wait(0.5);
         Harness.Run("stick Move");
         Assert.True(p.transform.position.x > start.x + 1, "moved to " + p.transform.position);
+        // The camera's rig follows at the roll angle's height over the player.
+        CamerManager cam = Camera.main.GetComponent<CamerManager>();
+        Assert.Equal(cam._Distance * Mathf.Sin(cam._Roll), Camera.main.transform.parent.position.y - p.transform.position.y, 4);
+        // The HUD clock keeps to the wall clock.
+        System.Diagnostics.Stopwatch wall = System.Diagnostics.Stopwatch.StartNew();
+        int from = GameMainPanelManager._Instance.GetCountTime();
+        GameHost.StepUntil(() => wall.ElapsedMilliseconds >= 2000, 3);
+        Assert.InRange(GameMainPanelManager._Instance.GetCountTime() - from, 1900, 2100);
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -39,9 +41,24 @@ public class StartTests
         Harness.Login(name, "pw1");
         Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "MainMenu" && Harness.Find("MainMenuPanel") != null));
         Assert.Equal(name, GameMag._Instant._Id);
+        Assert.Equal(name, PlayerPrefs.GetString("name"));      // the name is remembered, the password is not
+        Assert.False(PlayerPrefs.HasKey("password"));
         Assert.Equal(0, GameMag._Instant._Money);
         Assert.Contains("money 0", GameHost.Run("show"));
         Assert.Equal(0, EngineHost.ErrorCount);
+    }
+
+    [Fact]
+    public void ALinkSilentPastTheHeartbeatTimeSendsAHeartbeatThenLogsOutOnce()
+    {
+        string name = Harness.StartLoggedIn();
+        NetMgr._SrvConn._HeartBeatTime = -1;     // any time since the last heartbeat is too long
+        Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "SceneLogin"));
+        Assert.True(GameHost.StepUntil(() => Harness.Server.ReceivedFrom(name).Contains("Logout")));
+        GameHost.Wait(0.2);
+        List<string> got = Harness.Server.ReceivedFrom(name);
+        Assert.Equal(new[] { "HeatBeat", "Logout" }, got.Skip(got.Count - 2));
+        Assert.Equal(Connection.Status.None, NetMgr._SrvConn._Status);
     }
 
     [Theory]
