@@ -62,6 +62,26 @@ public class BattleTests
             Assert.True(GameHost.StepUntil(() => !UnityEngine.Object.FindObjectsOfType<BulletData>().Any(b => b._ID == "Gone")));
             Assert.Empty(Exceptions());
 
+            // My monkey-king super meets his body with no contact point recorded yet: he is still thrown.
+            at = mine.transform.position + new Vector3(0, 0, 1.2f);
+            peer.Send(new MsgWriter("UI").Int((int)(at.x * 10000)).Int((int)(at.z * 10000)).Int(180 * 10000));
+            Assert.True(GameHost.StepUntil(() => Vector3.Distance(his.transform.position, at) < 0.01f && !his._PlayerState._IsInvincible));
+            mine.NetShoot(mine.transform.position, Vector3.zero, Bullet("MKB_SuperBullet"), mine._Team, me);
+            peer.Expect("BigMonkey", r => r.Str() == peer.Id);
+            UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<MKBSuperBullet>().gameObject);
+
+            // My firecracker super meets him and a wall in one step: it explodes once, and my turning speed comes back.
+            float turn = mine._RotaSpeed;
+            at = mine.transform.position + new Vector3(0, 0, 0.5f);
+            peer.Send(new MsgWriter("UI").Int((int)(at.x * 10000)).Int((int)(at.z * 10000)).Int(180 * 10000));
+            Assert.True(GameHost.StepUntil(() => Vector3.Distance(his.transform.position, at) < 0.01f));
+            GameObject wall = UnityEngine.Object.Instantiate(Prefabs.Walls[0], mine.transform.position, Quaternion.identity);
+            mine.NetShoot(mine.transform.position, Vector3.zero, Bullet("Firecracker_SuperBullet"), mine._Team, me);
+            Assert.True(GameHost.StepUntil(() => UnityEngine.Object.FindObjectOfType<FirecrackerSuperBullet>() == null));
+            Assert.Equal(turn, mine._RotaSpeed, 4);
+            UnityEngine.Object.Destroy(wall);
+            Assert.Empty(Exceptions());
+
             // A building's drop reported by the other client appears here; the server's clock runs.
             int items = GameObject.FindGameObjectsWithTag("Item").Length;
             peer.Send(new MsgWriter("BuildCreateItem").Str("PItem_0").Float(5).Float(0).Float(5).Float(0).Float(0).Float(0));
@@ -135,10 +155,10 @@ public class BattleTests
         Assert.True(thrown.Count == 0, string.Join("\n", thrown));
     }
 
-    /// <summary>A level-1 machine gun bullet, by the name the relayed shots use.</summary>
-    static string Bullet()
+    /// <summary>A bullet (a level-1 machine gun bullet unless named), by the name the relayed shots use.</summary>
+    static string Bullet(string name = "MachineGun_Bullet")
     {
-        return Sys._Instance.GetWeaponName(Sys._Instance.MarryName("MachineGun_Bullet"));
+        return Sys._Instance.GetWeaponName(Sys._Instance.MarryName(name));
     }
 
     static Player Fighter(string id)
