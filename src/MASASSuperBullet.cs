@@ -25,10 +25,10 @@ public class MASASSuperBullet : MonoBehaviour
 
     private void FindOwn()
     {
-        if (BattleManager._Instance != null)
+        // The owner may have died or left before the bullet spawned; then it stays where it is.
+        if (BattleManager._Instance != null && BattleManager._Instance.GetSameIDPlayer(_BulletData._ID) != null)
         {
-            // Assumes the owner player exists and has PlayerRotation/ShootPosition; otherwise this
-            // throws.
+            // Assumes the owner player has PlayerRotation/ShootPosition.
             _Parent = BattleManager._Instance.GetSameIDPlayer(_BulletData._ID).transform.Find("PlayerRotation/ShootPosition");
             this.transform.SetParent(_Parent);
             transform.localPosition=Vector3.zero;

@@ -22,7 +22,7 @@ public class MKBSuperBullet : MonoBehaviour
     {
         _BulletData = gameObject.GetComponent<BulletData>();
         _ComParePos = transform.Find("ComParePos");
-        if (BattleManager._Instance != null)
+        if (BattleManager._Instance != null && BattleManager._Instance.GetSameIDPlayer(_BulletData._ID) != null)
         {
             // The bullet is re-parented to the shooter's ShootPosition so it follows the player
             // for its whole lifetime.
