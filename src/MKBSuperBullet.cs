@@ -197,13 +197,15 @@ public class MKBSuperBulletDiaup: MonoBehaviour
 
     private void Update()
     {
-        if (GetComponent<Player>()._Id ==GameMag._Instant._Id)
+        // The local player and the bots that this client runs are carried here; the others follow
+        // their own client's moves.
+        if (GetComponent<Player>()._Id ==GameMag._Instant._Id || GetComponent<Player>()._CtrlType == Player.CtrlType.Computer)
         {
             transform.position = Vector3.Lerp(transform.position, _TargetPos, _Speed * Time.deltaTime);
         }
         else
         {
-            // Remote players are not moved here; only the target height is flattened so the
+            // Remote fighters are not moved here; only the target height is flattened so the
             // removal check still works.
             _TargetPos.y = 0;
         }

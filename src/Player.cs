@@ -366,11 +366,16 @@ public class Player : MonoBehaviour
             AIPlayerShoot();
         }
         // A move-speed multiplier of zero is how a freeze is expressed, so the AI does not path or
-        // send its position while frozen.
-        _AI._IsCanMove = _PlayerState._BuffMoveSpeed == 0 ? false : true;
+        // send its position while frozen. A move lock (a throw that carries the fighter) stops the
+        // AI's own steps too, but its position is still sent.
+        _AI._IsCanMove = _PlayerState._BuffMoveSpeed == 0 ? false : _PlayerState._IsCanMove;
         if (_AI._IsCanMove)
         {
             _AI.GetMoveTarget();
+            AISendUnitInfo();
+        }
+        else if (_PlayerState._BuffMoveSpeed != 0)
+        {
             AISendUnitInfo();
         }
     }

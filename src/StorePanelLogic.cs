@@ -42,13 +42,14 @@ public class StorePanelLogic : MonoBehaviour
         _PlayerOptions = MainMneuUIManager._Instance._Player[0].GetComponentInChildren<PlayerOptions>();
     }
     /// <summary>
-    /// Leaving the panel drops the cart, the previews and the reply count, so a reopened store
-    /// starts empty.
+    /// Leaving the panel drops the cart, the previews, the selection and the reply count, so a
+    /// reopened store starts empty.
     /// </summary>
     private void OnDisable()
     {
         _ShopCarDic.Clear();
         _AllBuyDic.Clear();
+        _SelectItemIndex = 0;
         _BackCount = 0;
     }
     public void QuitStorePanel()
@@ -261,6 +262,11 @@ public class StorePanelLogic : MonoBehaviour
             case 6:
                 ChangeOverHeadAcc(index);
                 OverAccItemRenderer(index, gLabel);
+                // An overhead accessory takes the hat off the avatar, so its preview goes too.
+                if (index != 0)
+                {
+                    ChangeHat(0);
+                }
                 break;
             default:
                 break;

@@ -145,6 +145,15 @@ public class BattleTests
             Harness.Run("stick Move");
             Assert.False(peer.Saw("Hit", r => r.Str() == enemy._Id && r.Str() == me));
 
+            // My monkey-king super throws that bot: it lands, and the locks of the throw lift again.
+            Assert.True(GameHost.StepUntil(() => !mine._PlayerState._IsInvincible && !enemy._PlayerState._IsInvincible));
+            enemy.transform.position = mine.transform.Find("PlayerRotation/ShootPosition").position + new Vector3(0, -1, 0.2f);
+            mine.NetShoot(mine.transform.position, Vector3.zero, Bullet("MKB_SuperBullet"), mine._Team, me);
+            peer.Expect("BigMonkey", r => r.Str() == enemy._Id);
+            UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<MKBSuperBullet>().gameObject);
+            Assert.True(GameHost.StepUntil(() => enemy._PlayerState._IsInvincible));
+            Assert.True(GameHost.StepUntil(() => !enemy._PlayerState._IsInvincible && enemy._PlayerState._IsCanShoot, 15));
+
             // Leaving from the options: the other side sees me fall, and I am back at the menu.
             Harness.Run("click GameMainPanel/OptionsButton");
             Harness.Run("click OptionsPanel/QuitBattleButton");

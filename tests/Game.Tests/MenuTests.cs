@@ -206,6 +206,23 @@ public class MenuTests
         Assert.Contains("hat Hat_13,", Avatar());
         Harness.Run("hold StorePanel/SelectItem 0.2");
         Assert.Equal(Sys._Instance.LoadSkillDescription("AWP_Weapon", "0"), Harness.Find("StorePanel").GetChild("SkillTxt_0").text);
+
+        // An overhead accessory takes the previewed hat off, out of "buy all" too.
+        GComponent store = Harness.Find("StorePanel");
+        Harness.Run("click StorePanel/PartBtn_0");
+        Harness.Run("item StorePanel/StoreList 1");
+        Harness.Run("click StorePanel/PartBtn_6");
+        Harness.Run("item StorePanel/StoreList 1");
+        Assert.DoesNotContain("hat Hat_13,", Avatar());
+        Harness.Run("click StorePanel/AllBuyBtn");
+        Assert.StartsWith("一共2件", store.GetChild("SurePayCom").asCom.GetChild("PayTxt").text);   // the weapon and the accessory
+        Harness.Run("click StorePanel/SurePayCom/CanelPayBtn");
+
+        // A store left and opened again has nothing selected to buy.
+        Harness.Run("click StorePanel/ReturnBtn");
+        Harness.Run("click MainMenuPanel/Btn_3");
+        Harness.Run("click StorePanel/BuyBtn");
+        Assert.Equal("单买物品为空", Harness.Tip());
     }
 
     [Fact]
