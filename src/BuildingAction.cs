@@ -74,8 +74,12 @@ public class BuildingAction : MonoBehaviour
     public void GetHurt(float hurt, string id)
     {
 
-        // Each hit lowers health, and the death branch runs on every hit at or below 0, so a
-        // building that is already down can roll its drop again.
+        // A building that is already down takes no more hits (a blast reaches it too), so its
+        // drop is rolled and its regrowth started once.
+        if (_IsDie)
+        {
+            return;
+        }
         _Hp -= hurt;
 
         if (_Hp <= 0)

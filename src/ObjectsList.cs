@@ -1167,8 +1167,8 @@ public class ObjectsList : MonoBehaviour
     public void UseBuyItem(string type)
     {
         NetEvent._Instant.SendData(new object[] { "UseBuyItem", type});
-        SoloBattleUseItem = type;
-        _PaidCloth._Item.Remove(type);
+        // Only an item that is held goes into the solo battle, as the server does for the others.
+        SoloBattleUseItem = _PaidCloth._Item.Remove(type) ? type : string.Empty;
     }
 
     #region 金币

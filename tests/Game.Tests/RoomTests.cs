@@ -135,9 +135,14 @@ public class RoomTests
     public void TheSoloStartLoadsTheSoloScene()
     {
         OpenRoom(2, out string name);
+        // A consumable chosen but not paid for (the payment cancelled) does not go into the battle.
+        Harness.Run("click ChangeRole/PartBtn_6");
+        Harness.Run("item ChangeRole/PartList 1");
+        Harness.Run("click ChangeRole/SurePay/CanelPayBtn");
         Harness.Run("click ChangeRole/PrepareBtn");
-        Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "SoloOneSampleScene"));
+        Assert.True(GameHost.StepUntil(() => Harness.SceneName() == "SoloOneSampleScene" && GameMag._Instant._RoleObj != null));
         Assert.True(GameHost.StepUntil(() => Harness.Server.ReceivedFrom(name).Contains("UseBuyItem")));
+        Assert.Equal("", GameMag._Instant._RoleObj.GetComponent<Player>()._Item);
     }
 
     /// <summary>Logged in, the inventory synced; then the mode list's item (1 3v3, 2 solo, 3 1v1; -1 none). The room panel.</summary>
