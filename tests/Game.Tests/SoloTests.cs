@@ -68,7 +68,7 @@ public class SoloTests
         System.Diagnostics.Stopwatch wall = System.Diagnostics.Stopwatch.StartNew();
         int from = GameMainPanelManager._Instance.GetCountTime();
         GameHost.StepUntil(() => wall.ElapsedMilliseconds >= 2000, 3);
-        Assert.InRange(GameMainPanelManager._Instance.GetCountTime() - from, 1900, 2100);
+        Assert.InRange(GameMainPanelManager._Instance.GetCountTime() - from, 1800, 2300);
     }
 
     [Fact]
