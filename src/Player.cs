@@ -369,13 +369,12 @@ public class Player : MonoBehaviour
         // send its position while frozen. A move lock (a throw that carries the fighter) stops the
         // AI's own steps too, but its position is still sent.
         _AI._IsCanMove = _PlayerState._BuffMoveSpeed == 0 ? false : _PlayerState._IsCanMove;
-        if (_AI._IsCanMove)
+        if (_PlayerState._BuffMoveSpeed != 0)
         {
-            _AI.GetMoveTarget();
-            AISendUnitInfo();
-        }
-        else if (_PlayerState._BuffMoveSpeed != 0)
-        {
+            if (_AI._IsCanMove)
+            {
+                _AI.GetMoveTarget();
+            }
             AISendUnitInfo();
         }
     }
