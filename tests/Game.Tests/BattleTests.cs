@@ -62,14 +62,6 @@ public class BattleTests
             Assert.True(GameHost.StepUntil(() => !UnityEngine.Object.FindObjectsOfType<BulletData>().Any(b => b._ID == "Gone")));
             Assert.Empty(Exceptions());
 
-            // My monkey-king super meets his body with no contact point recorded yet: he is still thrown.
-            at = mine.transform.position + new Vector3(0, 0, 1.2f);
-            peer.Send(new MsgWriter("UI").Int((int)(at.x * 10000)).Int((int)(at.z * 10000)).Int(180 * 10000));
-            Assert.True(GameHost.StepUntil(() => Vector3.Distance(his.transform.position, at) < 0.01f && !his._PlayerState._IsInvincible));
-            mine.NetShoot(mine.transform.position, Vector3.zero, Bullet("MKB_SuperBullet"), mine._Team, me);
-            peer.Expect("BigMonkey", r => r.Str() == peer.Id);
-            UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<MKBSuperBullet>().gameObject);
-
             // My firecracker super meets him and a wall in one step: it explodes once, and my turning speed comes back.
             float turn = mine._RotaSpeed;
             at = mine.transform.position + new Vector3(0, 0, 0.5f);
@@ -145,7 +137,8 @@ public class BattleTests
             Harness.Run("stick Move");
             Assert.False(peer.Saw("Hit", r => r.Str() == enemy._Id && r.Str() == me));
 
-            // My monkey-king super throws that bot: it lands, and the locks of the throw lift again.
+            // My monkey-king super meets that bot's body with no contact point recorded yet: it is thrown, lands,
+            // and the locks of the throw lift again.
             Assert.True(GameHost.StepUntil(() => !mine._PlayerState._IsInvincible && !enemy._PlayerState._IsInvincible));
             enemy.transform.position = mine.transform.Find("PlayerRotation/ShootPosition").position + new Vector3(0, -1, 0.2f);
             mine.NetShoot(mine.transform.position, Vector3.zero, Bullet("MKB_SuperBullet"), mine._Team, me);
