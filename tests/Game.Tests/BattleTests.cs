@@ -6,7 +6,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Job 19: online battles (3v3, 1v1) between the in-process game and a second client that speaks the protocol.
+// Online battles (3v3, 1v1) between the in-process game and a second client that speaks the protocol.
 public class BattleTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5-11: the main menu (nickname, panels, modes, options) and the wardrobe and store.
+// The main menu (nickname, panels, modes, options) and the wardrobe and store.
 public class MenuTests
 {
     static string Avatar() { return Scenes.AvatarText(); }

@@ -4,7 +4,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12-17: the room panel (ChangeRole): weapon and parts, a consumable, the leaderboard, rooms, match and solo start.
+// The room panel (ChangeRole): weapon and parts, a consumable, the leaderboard, rooms, match and solo start.
 // The second member of a room is a Peer (Harness.cs): a client speaking the protocol.
 public class RoomTests
 {

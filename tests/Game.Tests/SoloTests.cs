@@ -5,7 +5,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Job 18: the solo battle against turret waves (SoloOneSampleScene), started from the room panel.
+// The solo battle against turret waves (SoloOneSampleScene), started from the room panel.
 public class SoloTests
 {
     const string TurretBullet = "TurretsBullet/TurretsBullet_1";

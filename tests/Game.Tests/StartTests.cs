@@ -4,7 +4,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1-4: start, register, log in (logout on quit: MenuTests); the input checks and the server's result codes.
+// Start, register, log in (logout on quit: MenuTests); the input checks and the server's result codes.
 public class StartTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using Host;
 using UnityEngine;
 using Xunit;
 
-// Job 20: the tutorial from the mode list to its end screen and back to the menu.
+// The tutorial from the mode list to its end screen and back to the menu.
 public class TutorialTests
 {
     static Controller Page { get { return Harness.Find("GameMainPanel").GetController("BkgBtn"); } }
