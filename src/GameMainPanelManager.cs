@@ -181,8 +181,7 @@ public class GameMainPanelManager : MonoBehaviour
     //判断选中头像
     public string ReturnHeadIndex()
     {
-        var result = _Logic.ReturnHeadIndex(_View._FriendHBtn, _View._EnemyHBtn);
-        return result;
+        return _Logic.ReturnHeadIndex(_View._FriendHBtn, _View._EnemyHBtn);
     }
 
     public bool IsCancelBool()

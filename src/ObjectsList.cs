@@ -555,8 +555,7 @@ public class ObjectsList : MonoBehaviour
     }
     public string ChangeItem(int index)
     {
-        string clothName = _BuyCloth._Item[index];
-        return clothName;
+        return _BuyCloth._Item[index];
     }
     public string ChangeItem(string aName)
     {
@@ -705,8 +704,7 @@ public class ObjectsList : MonoBehaviour
     }
     public string ChangeBuyItem(int index)
     {
-        string clothName = _BuyCloth._Item[index];
-        return clothName;
+        return _BuyCloth._Item[index];
     }
     public string ChangeBuyItem(string aName)
     {

@@ -18,15 +18,13 @@ public class PrefableManager : MonoBehaviour
         string _path = string.Format("Prefabs/UIPanel/{0}", Name);
         // Resources.Load returns null when nothing is at the path, so callers get null for an
         // unknown name.
-        GameObject _pre = Resources.Load(_path) as GameObject;
-        return _pre;
+        return Resources.Load(_path) as GameObject;
     }
 
     public GameObject LoadPrefabsItem(string Name)
     {
         string _path = string.Format("Prefabs/Item/{0}", Name);
-        GameObject _pre = Resources.Load(_path) as GameObject;
-        return _pre;
+        return Resources.Load(_path) as GameObject;
     }
 
     /// <summary>
@@ -37,8 +35,7 @@ public class PrefableManager : MonoBehaviour
     public GameObject LoadPrefabsPlayer(string name)
     {
         string _path = string.Format("Prefabs/PlayerModel/{0}", name);
-        GameObject _pre = Resources.Load(_path) as GameObject;
-        return _pre;
+        return Resources.Load(_path) as GameObject;
     }
     /// <summary>
     /// 加载炮台模型
@@ -48,9 +45,7 @@ public class PrefableManager : MonoBehaviour
     public GameObject LoadPrefabsFireGun(string name)
     {
         string _path = string.Format("Prefabs/Turrets/{0}", name);
-        GameObject _pre = Resources.Load(_path) as GameObject;
-
-        return _pre;
+        return Resources.Load(_path) as GameObject;
     }
 
 
@@ -117,8 +112,7 @@ public class PrefableManager : MonoBehaviour
     {
         string _path = string.Format("Materials/Face/{0}",name);
         // The typeof(Material) overload picks the material when other asset types share the name.
-        Material _face = Resources.Load(_path,typeof(Material)) as Material;
-        return _face;
+        return Resources.Load(_path,typeof(Material)) as Material;
     }
 
     /// <summary>
@@ -129,8 +123,7 @@ public class PrefableManager : MonoBehaviour
     public Material LoadPrefabsRoleSkin(string name)
     {
         string _path = string.Format("Materials/Cloth/{0}", name);
-        Material _skin = Resources.Load(_path,typeof(Material)) as Material;
-        return _skin;
+        return Resources.Load(_path,typeof(Material)) as Material;
     }
 
     /// <summary>
@@ -175,8 +168,7 @@ public class PrefableManager : MonoBehaviour
     public GameObject LoadPrefabsBullet(string name)
     {
         string _path = string.Format("Prefabs/Bullet/{0}",name);
-        GameObject _bullet = Resources.Load(_path) as GameObject;
-        return _bullet;
+        return Resources.Load(_path) as GameObject;
     }
 
     /// <summary>
@@ -186,8 +178,7 @@ public class PrefableManager : MonoBehaviour
     public GameObject LoadPrefabsOther(string name)
     {
         string _path = string.Format("Prefabs/Other/{0}",name);
-        GameObject _other = Resources.Load(_path) as GameObject;
-        return _other;
+        return Resources.Load(_path) as GameObject;
     }
 
     /// <summary>
@@ -208,9 +199,7 @@ public class PrefableManager : MonoBehaviour
     {
         // Clips are loaded from Audio/BattleSoundEffect, outside the Prefabs tree used by the
         // other loaders.
-        AudioClip _clip = Resources.Load("Audio/BattleSoundEffect/" + path, typeof(AudioClip)) as AudioClip;
-
-        return _clip;
+        return Resources.Load("Audio/BattleSoundEffect/" + path, typeof(AudioClip)) as AudioClip;
     }
 
     /// <summary>
@@ -221,7 +210,6 @@ public class PrefableManager : MonoBehaviour
     public GameObject LoadPrefabsEffect(string name)
     {
         string _path = string.Format("Prefabs/Effect/{0}", name);
-        GameObject _effect = Resources.Load(_path) as GameObject;
-        return _effect;
+        return Resources.Load(_path) as GameObject;
     }
 }

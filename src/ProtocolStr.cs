@@ -17,8 +17,7 @@ public class ProtocolStr : ProtocolBase
     }
     public override byte[] Encode()
     {
-        byte[] b = System.Text.Encoding.UTF8.GetBytes(this.str);
-        return b;
+        return System.Text.Encoding.UTF8.GetBytes(this.str);
     }
     public override string GetName()
     {
