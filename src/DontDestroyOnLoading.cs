@@ -22,9 +22,9 @@ public class DontDestroyOnLoading : MonoBehaviour
     void Start()
     {
         //加载 OptionsPanel界面
-        _OptionsPanel = Instantiate(PrefableManager._Instance.LoadPrefabsUI("OptionsPanel")) as GameObject;
+        _OptionsPanel = Instantiate(PrefableManager._Instance.LoadPrefabsUI("OptionsPanel"));
         DontDestroyOnLoad(_OptionsPanel);
-        _CostumeChange = Instantiate(PrefableManager._Instance.LoadPrefabsOther("CostumeChange")) as GameObject;
+        _CostumeChange = Instantiate(PrefableManager._Instance.LoadPrefabsOther("CostumeChange"));
         DontDestroyOnLoad(_CostumeChange);
     }
 }

@@ -23,7 +23,7 @@ public class NewPlayerBox : MonoBehaviour
             Vector3 vector = new Vector3(0f, 0f, 0.64f);
             // A t value of 0 returns the start point, so the position is left unchanged and only
             // the enemy panel is shown.
-            transform.position = Vector3.Lerp(transform.position, vector, 00f);
+            transform.position = Vector3.Lerp(transform.position, vector, 0f);
         }
     }
 }

@@ -89,7 +89,7 @@ public class NewPlayerBullet : MonoBehaviour
                 // ignored here.
                 if (1 != _BulletData._Team)
                 {
-                    (other.transform.parent as Transform).gameObject.GetComponent<NewEnemy>().DeHp();
+                    other.transform.parent.gameObject.GetComponent<NewEnemy>().DeHp();
                     BulletDestroyHaveEffect(other.transform);
                     AudioManager._Instance.BattleSoundEffect(_BulletData._AudioAttackName, other.transform.parent.transform.position);
                 }

@@ -98,7 +98,7 @@ public class OptionPanelLogic : MonoBehaviour
     public void OnChangeSlider(GSlider gSlider,int index,GTextField gTextField){
         // The slider runs 0 to 100 and is scaled down to 0 to 1 for the volume. For example, 75
         // becomes 0.75 and the label shows "75%".
-        double value = (double)gSlider.value / 100;
+        double value = gSlider.value / 100;
         // The cast truncates the value, so 42.9 is shown as "42%".
         gTextField.text = (int)gSlider.value + "%";
         AudioManager._Instance.SetVolume(index,(float)value);
