@@ -235,11 +235,11 @@ public class AI : MonoBehaviour
         {
             GameObject g = GameObject.Find("WaypointContainer");
             if (g == null) return;
-            int num = g.transform.childCount;
-            if (num == 0) return;
-            // The integer Random.Range excludes its maximum, so the index runs from 0 to num-1.
-            int random = Random.Range(0, num);
-            Vector3 v = g.transform.GetChild(random).position;
+            int waypointCount = g.transform.childCount;
+            if (waypointCount == 0) return;
+            // The integer Random.Range excludes its maximum, so the index runs from 0 to waypointCount-1.
+            int randomIndex = Random.Range(0, waypointCount);
+            Vector3 v = g.transform.GetChild(randomIndex).position;
             path._Waypoint = v;
         }
     }

@@ -139,17 +139,17 @@ public class AudioManager : MonoBehaviour
     public GameObject BackGroundSound(string clipName)
     {
         // Background clips load from Resources under "Audio/BackGroundBGM/".
-        AudioClip audioSource = Resources.Load("Audio/BackGroundBGM/" + clipName, typeof(AudioClip)) as AudioClip;
+        AudioClip clip = Resources.Load("Audio/BackGroundBGM/" + clipName, typeof(AudioClip)) as AudioClip;
 
-        AudioSource audioSource2 = PrefableManager._Instance.LoadPrefabsAudioSource("BGM");
+        AudioSource audioSource = PrefableManager._Instance.LoadPrefabsAudioSource("BGM");
 
-        audioSource2.clip = audioSource;
-        audioSource2.volume = _BGMVolume * _MainVolume;
-        audioSource2.Play();
-        audioSource2.loop = true;
+        audioSource.clip = clip;
+        audioSource.volume = _BGMVolume * _MainVolume;
+        audioSource.Play();
+        audioSource.loop = true;
         // Parenting to the manager ties the music object to the manager's lifetime.
-        audioSource2.gameObject.transform.SetParent(this.transform);
-        return audioSource2.gameObject;
+        audioSource.gameObject.transform.SetParent(this.transform);
+        return audioSource.gameObject;
     }
     /// <summary>
     ///移动真实音效

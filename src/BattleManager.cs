@@ -145,8 +145,8 @@ public class BattleManager : MonoBehaviour
     public Player CreateRole(Vector3 pos, string id, int team, string nickName, Player.CtrlType ctrl, int isOwner, string item,
                              string weapon, string hair, string hat, string face, string skin, string backacc, string overheadacc)
     {
-        GameObject objs = PrefableManager._Instance.LoadPrefabsPlayer("PlayerManger");
-        GameObject temp = (GameObject)Object.Instantiate(objs, pos, Quaternion.identity);
+        GameObject prefab = PrefableManager._Instance.LoadPrefabsPlayer("PlayerManger");
+        GameObject temp = Object.Instantiate(prefab, pos, Quaternion.identity);
         SoloBattleManager.CreateSkin(temp, weapon, hair, hat, face, skin, backacc, overheadacc);
         // Bullets find their shooter by this name (BulletManager.PlayerDamage).
         temp.name = id;

@@ -58,9 +58,9 @@ public class ChickPanBullet : MonoBehaviour {
                 //被碰撞子弹方向量减去自己子弹的方向量
                 Vector3 hitBulletVector3 = other.transform.position - transform.position;
 
-                float a = Vector3.Angle(hitBulletVector3, transform.forward);
+                float angle = Vector3.Angle(hitBulletVector3, transform.forward);
                 
-                if (a <= _Angle) {
+                if (angle <= _Angle) {
 
                     //被碰撞GO产生的子弹
                     Quaternion GO_Qua = Quaternion.Euler(0, other.transform.localEulerAngles.y + 180, 0);
@@ -96,9 +96,9 @@ public class ChickPanBullet : MonoBehaviour {
 
                 Vector3 hitBulletVector3 = other.transform.position - transform.position;
 
-                float a = Vector3.Angle(hitBulletVector3, transform.forward);
+                float angle = Vector3.Angle(hitBulletVector3, transform.forward);
 
-                if (a <= _Angle) {
+                if (angle <= _Angle) {
                     AudioManager._Instance.BattleSoundEffect(_BulletData._AudioAttackName, otherPlayer.transform.position);
                     //碰撞特效
                     BulletManager._Instance.PlayerDamage(_BulletData, otherPlayer, _BulletData._Damage);
@@ -123,9 +123,9 @@ public class ChickPanBullet : MonoBehaviour {
                 //被碰撞子弹方向量减去自己子弹的方向量
                 Vector3 hitBulletVector3 = other.transform.position - transform.position;
 
-                float a = Vector3.Angle(hitBulletVector3, transform.forward);
+                float angle = Vector3.Angle(hitBulletVector3, transform.forward);
 
-                    if (a <= _Angle) {
+                    if (angle <= _Angle) {
                     AudioManager._Instance.BattleSoundEffect(_BulletData._AudioAttackBuildName, otherBuilding.transform.position);
 
                     BulletManager._Instance.BuildDamage(_BulletData, otherBuilding);

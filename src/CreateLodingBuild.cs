@@ -50,9 +50,9 @@ public class CreateLodingBuild : MonoBehaviour
         CreateBuild(_TreeBuildPre, protocolBase);
     }
 
-    public void CreateBuild(GameObject[] obj,ProtocolBase bas)
+    public void CreateBuild(GameObject[] prefabs,ProtocolBase protocolBase)
     {
-        ProtocolBytes proto = (ProtocolBytes)bas;
+        ProtocolBytes proto = (ProtocolBytes)protocolBase;
         int begin = 0;
 
         string protoName = proto.GetString(begin, ref begin);
@@ -83,10 +83,10 @@ public class CreateLodingBuild : MonoBehaviour
 
             // type indexes the prefab array directly and has to be below its length; a scale of 8
             // gives 0.8.
-            InstantiateBuild(obj[type], point,rotY,fang*0.1f);
+            InstantiateBuild(prefabs[type], point,rotY,fang*0.1f);
 
             // The index added to the name keeps objects of the same prefab apart.
-            _BuildGO.name = obj[type].name + ","+ i;
+            _BuildGO.name = prefabs[type].name + ","+ i;
 
 
         }

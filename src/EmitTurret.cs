@@ -120,7 +120,7 @@ public class EmitTurret : MonoBehaviour
     /// </summary>
     public void CreatePointAngle15()
     {
-        int _Angle2 = 90;
+        int _FaceAngle = 90;
         int n = 0;
         if (GameMag._Instant._RoleObj.GetComponent<Player>()._IsOwner == 1)
         {
@@ -132,11 +132,11 @@ public class EmitTurret : MonoBehaviour
                 float z = _CenterPos.z + _Radius * Mathf.Sin(_Angle * 3.14f / -180);
                 GameObject _MyObject = Instantiate(_Cube, new Vector3(x, 0.95f, z), Quaternion.identity);//识别判断方向为_MyObject
                 _MyObject.transform.SetParent(transform);
-                _MyObject.transform.rotation = Quaternion.Euler(new Vector3(0, _Angle2, 0));
+                _MyObject.transform.rotation = Quaternion.Euler(new Vector3(0, _FaceAngle, 0));
                 // Emitters are created in the same frame, so all 24 start firing together.
-                StartCoroutine(CreateFireGun(_MyObject, _Angle2, 2));
+                StartCoroutine(CreateFireGun(_MyObject, _FaceAngle, 2));
 
-                _Angle2 += 15;
+                _FaceAngle += 15;
                 _MyObject.name = n.ToString();
                 n++;
                 _Angle += 15f;                
@@ -323,7 +323,7 @@ public class EmitTurret : MonoBehaviour
     public void CreateReadPoint()
     {
 
-        int _Angle2 = 90;
+        int _FaceAngle = 90;
         int n = 0;
         if (GameMag._Instant._RoleObj.GetComponent<Player>()._IsOwner == 1)
         {
@@ -335,10 +335,10 @@ public class EmitTurret : MonoBehaviour
                 float z = _CenterPos.z + _Radius * Mathf.Sin(_Angle * 3.14f / -180);
                 GameObject _MyObject = Instantiate(_Cube, new Vector3(x, 0.95f, z), Quaternion.identity);//识别判断方向为_MyObject
                 _MyObject.transform.SetParent(transform);
-                _MyObject.transform.rotation = Quaternion.Euler(new Vector3(0, _Angle2, 0));
+                _MyObject.transform.rotation = Quaternion.Euler(new Vector3(0, _FaceAngle, 0));
                 Show(_MyObject.transform);//动态画线
 
-                _Angle2 += 15;
+                _FaceAngle += 15;
                 _MyObject.name = n.ToString();
                 n++;
                 _Angle += 15f;

@@ -110,7 +110,7 @@ public class FirecrackerAOEBullet : MonoBehaviour {
             return true;
         }
 
-        bool isbool ;
+        bool canBeAttacked ;
         string strSend = string.Empty;
 
         //如果对方是剑盾
@@ -152,19 +152,19 @@ public class FirecrackerAOEBullet : MonoBehaviour {
                     if ((mineRotationY >= 0 && mineRotationY <= otherPlRotationYAdd60) || (mineRotationY >= otherPlRotationYSub60 && mineRotationY <= 360)) {
 
                         strSend += otherPlRotationYSub60 + "<=" + mineRotationY + "<=" + otherPlRotationYAdd60 + ";\n";
-                        isbool = false;
+                        canBeAttacked = false;
                     } else {
                         strSend += mineRotationY + "不在" + otherPlRotationYSub60 + "~" + otherPlRotationYAdd60 + ";\n";
-                        isbool = true;
+                        canBeAttacked = true;
                     }
 
                 } else {
                     if (mineRotationY <= otherPlRotationYAdd60 && mineRotationY >= otherPlRotationYSub60) {
                         strSend += otherPlRotationYSub60 + "<=" + mineRotationY + "<=" + otherPlRotationYAdd60 + ";\n";
-                        isbool = false;
+                        canBeAttacked = false;
                     } else {
                         strSend += mineRotationY + "不在" + otherPlRotationYSub60 + "~" + otherPlRotationYAdd60 + ";\n";
-                        isbool = true;
+                        canBeAttacked = true;
                     }
 
                 }
@@ -172,18 +172,18 @@ public class FirecrackerAOEBullet : MonoBehaviour {
                 obj.transform.SetParent(transform);
             } else {
                 strSend += "没有大招;\n";
-                isbool = true;
+                canBeAttacked = true;
             }
 
         } else {
             strSend += "不是剑盾;\n";
-            isbool = true;
+            canBeAttacked = true;
         }
 
         Debug.LogError(strSend);
 
 
-        return isbool;
+        return canBeAttacked;
         
 
     }

@@ -76,12 +76,12 @@ public class FirecrackerBullet : MonoBehaviour {
     }
 
     void FindSuperBullet() {
-        FirecrackerSuperBullet[] temp = FindObjectsOfType<FirecrackerSuperBullet>();
+        FirecrackerSuperBullet[] superBullets = FindObjectsOfType<FirecrackerSuperBullet>();
 
-        for (int i = 0; i < temp.Length; i++) {
-            if (temp[i].GetComponent<BulletData>()._ID == _BulletData._ID) {
+        for (int i = 0; i < superBullets.Length; i++) {
+            if (superBullets[i].GetComponent<BulletData>()._ID == _BulletData._ID) {
                 // Each shot fired adds 0.05 seconds to the owner's active super bullets.
-                temp[i]._KeepTime +=0.05f;
+                superBullets[i]._KeepTime +=0.05f;
             }
 
         }

@@ -55,11 +55,11 @@ public class MASASSuperBullet : MonoBehaviour
             if (bullt!=null && bullt._Team != _BulletData._Team)//敌方子弹
             {
                 Vector3 tempVector3 = other.transform.position - this.transform.position;//计算角度
-                float _A = Vector3.Angle(tempVector3, this.transform.forward);
+                float _HitAngle = Vector3.Angle(tempVector3, this.transform.forward);
 
                 // Vector3.Angle returns 0 to 180, so the default of 90 blocks the whole front
                 // half.
-                if (_A <= _Angle)
+                if (_HitAngle <= _Angle)
                 {
                     AudioManager._Instance.BattleSoundEffect("ting", transform.position);
                     Destroy(other.gameObject);

@@ -71,23 +71,23 @@ public class MKBSuperBullet : MonoBehaviour
 
         if (other.name == "Trigger")
         {
-            Player _Player0 = other.transform.parent.GetComponent<Player>();
+            Player _TriggerPlayer = other.transform.parent.GetComponent<Player>();
             // Horizontal distance only; y is zeroed on both points so height differences do not
             // stretch the reach.
-            float x = Vector3.Distance(new Vector3(transform.position.x, 0, transform.position.z), new Vector3(_Player0.transform.position.x, 0, other.transform.position.z));
+            float horizontalDis = Vector3.Distance(new Vector3(transform.position.x, 0, transform.position.z), new Vector3(_TriggerPlayer.transform.position.x, 0, other.transform.position.z));
             // Projects that distance forward along the bullet's facing to get the contact point on
             // its axis.
-            Vector3 localMousePos = transform.rotation * new Vector3(0, 0, Mathf.Abs(x)) + transform.position;//碰撞的点           
+            Vector3 localMousePos = transform.rotation * new Vector3(0, 0, Mathf.Abs(horizontalDis)) + transform.position;//碰撞的点           
 
             // Stores the latest contact per player; JudeCollisionPoint reads this entry when the
             // model collider enters.
-            if (_ColliPoint.ContainsKey(_Player0))
+            if (_ColliPoint.ContainsKey(_TriggerPlayer))
             {
-                _ColliPoint[_Player0] = localMousePos;
+                _ColliPoint[_TriggerPlayer] = localMousePos;
             }
             else
             {
-                _ColliPoint.Add(_Player0, localMousePos);
+                _ColliPoint.Add(_TriggerPlayer, localMousePos);
             }
         }
         if (other.gameObject.tag == "PlayerModelTag")

@@ -45,9 +45,9 @@ public class MiniMapHeadSign : MonoBehaviour
     /// </summary>
     private float VectorAngle()
     {
-        Vector3 player = this.transform.position - GameMag._Instant._RoleObj.transform.position;
+        Vector3 direction = this.transform.position - GameMag._Instant._RoleObj.transform.position;
 
-        float angle = Vector3.Angle(player, Vector3.right);
+        float angle = Vector3.Angle(direction, Vector3.right);
 
         // Vector3.Angle gives no sign, so the sign comes from the z order; e.g. a target straight
         // ahead on +z gives -90.

@@ -102,8 +102,8 @@ public class NewBuildingAction : MonoBehaviour
                 _NewPlayer.GetComponent<NewPlayer>()._IsCanRota = false;
                 _UIObj.GetComponent<NewGameMainPanel>().OnShow17();
             }
-            bool _is = Sys._Instance.IsDropItem(1.0f);
-            if (_is)
+            bool _isDrop = Sys._Instance.IsDropItem(1.0f);
+            if (_isDrop)
             {
                 // The integer overload of Random.Range excludes its maximum, so Range(1, 2) always
                 // returns 1 and the item lands one unit off on x and z.
@@ -122,8 +122,8 @@ public class NewBuildingAction : MonoBehaviour
             _UIObj.GetComponent<NewGameMainPanel>()._Arrow2.GetComponent<NewCount>()._IsCount = true;
             _UIObj.GetComponent<NewGameMainPanel>().OnShow23();
             // Chance 0 here, against 1.0 for Tree_A3Drop and 0.3 for other trees.
-            bool _is = Sys._Instance.IsDropItem(0f);
-            if (_is)
+            bool _isDrop = Sys._Instance.IsDropItem(0f);
+            if (_isDrop)
             {
                 float _px = transform.position.x + Random.Range(1, 2);
                 float _py = transform.position.y;
@@ -136,8 +136,8 @@ public class NewBuildingAction : MonoBehaviour
         }
         else
         {
-            bool _is = Sys._Instance.IsDropItem(0.3f);
-            if (_is)
+            bool _isDrop = Sys._Instance.IsDropItem(0.3f);
+            if (_isDrop)
             {
                 float _px = transform.position.x + Random.Range(1, 2);
                 float _py = transform.position.y;
@@ -206,8 +206,8 @@ public class NewBuildingAction : MonoBehaviour
             }
             else
             {
-                bool _is = Sys._Instance.IsDropItem(0.5f);
-                if (_is == true)
+                bool _isPrimary = Sys._Instance.IsDropItem(0.5f);
+                if (_isPrimary == true)
                 {
                     string _pname = _PItemName[Random.Range(0, _PItemName.Length)];
                     Destroy(this.gameObject);

@@ -281,9 +281,9 @@ public class NewPlayer : MonoBehaviour
     public void NotMove()
     {
         _PlayerState._IsCanMove = false;
-        Vector3 vector = new Vector3(0f, 0f, 0.64f);
+        Vector3 targetPos = new Vector3(0f, 0f, 0.64f);
         // A t value above 1 is clamped by Lerp, so this snaps straight to the target position.
-        transform.position = Vector3.Lerp(transform.position, vector, 5000);
+        transform.position = Vector3.Lerp(transform.position, targetPos, 5000);
         _PlayerAM.RunAni(true);
         StartCoroutine(Run());
     }

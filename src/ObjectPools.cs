@@ -30,25 +30,24 @@ public class ObjectPools : MonoBehaviour
     /// <summary>
     /// 产生对象  --> 获取子弹
     /// </summary>
-    public GameObject SwpanObject(GameObject gameObject, Vector3 pos, Quaternion rot, int index)
+    public GameObject SwpanObject(GameObject prefab, Vector3 pos, Quaternion rot, int index)
     {
-        int go = index;
         // Reuses the first pooled object for this key, or instantiates a new one when the list is
         // missing or empty.
-        if (_Pools.ContainsKey(index) && _Pools[go].Count > 0)
+        if (_Pools.ContainsKey(index) && _Pools[index].Count > 0)
         {
-            GameObject selfGava = _Pools[go][0];
-            selfGava.SetActive(true);
-            _Pools[go].Remove(selfGava);
-            selfGava.transform.position = pos;
-            selfGava.transform.rotation = rot;
-            return selfGava;
+            GameObject pooled = _Pools[index][0];
+            pooled.SetActive(true);
+            _Pools[index].Remove(pooled);
+            pooled.transform.position = pos;
+            pooled.transform.rotation = rot;
+            return pooled;
         }
-        GameObject go_ = Instantiate(gameObject, pos, rot);
+        GameObject spawned = Instantiate(prefab, pos, rot);
         // DestoryObject parses this name back into the key. Renaming a spawned object makes
         // int.Parse throw on return.
-        go_.name = go.ToString();
-        return go_;
+        spawned.name = index.ToString();
+        return spawned;
     }
     /// <summary>
     /// 回收对象  --》 回收子弹
@@ -57,12 +56,12 @@ public class ObjectPools : MonoBehaviour
     {
         gameObject.SetActive(false);
         // Throws FormatException for any object whose name is not a plain integer.
-        int go = int.Parse(gameObject.name);
-        if (!_Pools.ContainsKey(go))
+        int key = int.Parse(gameObject.name);
+        if (!_Pools.ContainsKey(key))
         {
-            _Pools.Add(go, new List<GameObject>());
+            _Pools.Add(key, new List<GameObject>());
         }
-        _Pools[go].Add(gameObject);
+        _Pools[key].Add(gameObject);
     }
     public IEnumerator IEDestroy(GameObject gameObject, float time)
     {

@@ -48,9 +48,9 @@ public class OneCreateLodingBuild : MonoBehaviour
         CreateBuild(_TreeBuildPre, protocolBase);
     }
 
-    public void CreateBuild(GameObject[] obj, ProtocolBase bas)
+    public void CreateBuild(GameObject[] prefabs, ProtocolBase protocolBase)
     {
-        ProtocolBytes proto = (ProtocolBytes)bas;
+        ProtocolBytes proto = (ProtocolBytes)protocolBase;
         int begin = 0;
 
         string protoName = proto.GetString(begin, ref begin);
@@ -72,8 +72,8 @@ public class OneCreateLodingBuild : MonoBehaviour
 
             Vector3 point = new Vector3(posX, 0, posZ);
             // The scale value is in tenths, e.g. 8 gives 0.8 of the prefab size.
-            InstantiateBuild(obj[type], point, rotY, fang * 0.1f);
-            _BuildGO.name = obj[type].name + "," + i;
+            InstantiateBuild(prefabs[type], point, rotY, fang * 0.1f);
+            _BuildGO.name = prefabs[type].name + "," + i;
 
 
         }
@@ -212,9 +212,9 @@ public class OneCreateLodingBuild : MonoBehaviour
     /// <summary>
     /// 单机版随机生成建筑
     /// </summary>
-    /// <param name="obj"></param>
+    /// <param name="prefabs"></param>
     /// <param name="listCount"></param>
-    public void CreateSoloBuild(GameObject[] obj, int listCount)
+    public void CreateSoloBuild(GameObject[] prefabs, int listCount)
     {
 
 
@@ -227,7 +227,7 @@ public class OneCreateLodingBuild : MonoBehaviour
         {
             // Assuming Sys.GetIntNum leaves out its maximum like Random.Range, type stays within
             // the prefab array.
-            int type = Sys.GetIntNum(0, obj.Length);//类型
+            int type = Sys.GetIntNum(0, prefabs.Length);//类型
 
 
             int posX;
@@ -257,9 +257,9 @@ public class OneCreateLodingBuild : MonoBehaviour
             } while (coordinates >= 40);
 
             Vector3 point = new Vector3(posX, 0, posZ);
-            InstantiateBuild(obj[type], point, rotY, fang * 0.1f);
+            InstantiateBuild(prefabs[type], point, rotY, fang * 0.1f);
             // Objects overlapping each other are not checked, so placements can intersect.
-            _BuildGO.name = obj[type].name + "," + i;
+            _BuildGO.name = prefabs[type].name + "," + i;
 
             i++;
         }

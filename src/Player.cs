@@ -883,19 +883,19 @@ public class Player : MonoBehaviour
         int mescorecoin = protocols.GetInt(start, ref start);
         int itemscorecoin = protocols.GetInt(start, ref start);
         int escallgirl = protocols.GetInt(start, ref start);
-        GameObject gameMainPanelManager = GameObject.Find("GameMainPanel(Clone)");
-        if (gameMainPanelManager != null)
+        GameObject gameMainPanel = GameObject.Find("GameMainPanel(Clone)");
+        if (gameMainPanel != null)
         {
-            gameMainPanelManager.GetComponent<GameMainPanelLogic>()._IsTime = false;
-            int mintime = gameMainPanelManager.GetComponent<GameMainPanelLogic>()._CountTime;
+            gameMainPanel.GetComponent<GameMainPanelLogic>()._IsTime = false;
+            int mintime = gameMainPanel.GetComponent<GameMainPanelLogic>()._CountTime;
             // A new record is shown when the local countdown is greater than the server's best
             // time.
             if (mintime > time)
             {
-                gameMainPanelManager.GetComponent<GameMainPanelView>()._CtrlNewRecord.selectedIndex = 1;
+                gameMainPanel.GetComponent<GameMainPanelView>()._CtrlNewRecord.selectedIndex = 1;
             }
             NetEvent._Instant.SendData("SetPlayerTime", mintime);
-            gameMainPanelManager.GetComponent<GameMainPanelView>()._CtrlTime.selectedIndex = 1;
+            gameMainPanel.GetComponent<GameMainPanelView>()._CtrlTime.selectedIndex = 1;
 
             //自己结算
             if (id == _Id)
@@ -1309,9 +1309,9 @@ public class Player : MonoBehaviour
         float h = _Movejoystick.axisX.axisValue;
         float v = _Movejoystick.axisY.axisValue;
 
-        Quaternion volta = _FackPR.rotation;
-        Quaternion vata = Quaternion.LookRotation(new Vector3(h, 0, v));
-        _FackPR.rotation = Quaternion.LerpUnclamped(volta, vata, _RotaSpeed);
+        Quaternion currentRotation = _FackPR.rotation;
+        Quaternion targetRotation = Quaternion.LookRotation(new Vector3(h, 0, v));
+        _FackPR.rotation = Quaternion.LerpUnclamped(currentRotation, targetRotation, _RotaSpeed);
         // Outside the 1v1 scene, movement only turns the body while the aim stick is idle, so
         // aiming overrides facing.
         if (GameObject.Find("OneToOne") != null || !_IsRota)

@@ -191,11 +191,11 @@ public class PlayerEatItem : MonoBehaviour
     private void ItemGloves(Transform pos, Quaternion qua)
     {
 
-        Transform bt = GameObject.Find("BulletParent").transform;
+        Transform bulletParent = GameObject.Find("BulletParent").transform;
         // Destroys the first half of the bullets, e.g. 7 children removes 3.
-        for (int i = 0; i < bt.childCount / 2; i++)
+        for (int i = 0; i < bulletParent.childCount / 2; i++)
         {
-            Destroy(bt.GetChild(i).gameObject);
+            Destroy(bulletParent.GetChild(i).gameObject);
         }
         SetItemLoader("");
 

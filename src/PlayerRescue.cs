@@ -45,8 +45,8 @@ public class PlayerRescue : MonoBehaviour
     {
         if (other.tag == "PlayerModelTag")
         {
-            Player temp = other.GetComponentInParent<Player>();
-            if (temp._Team == _Player._Team && _EnemyList.Count <= 0 && !temp._PlayerState._IsDie)
+            Player otherPlayer = other.GetComponentInParent<Player>();
+            if (otherPlayer._Team == _Player._Team && _EnemyList.Count <= 0 && !otherPlayer._PlayerState._IsDie)
             {
                 if (_Audio == null)
                 {
@@ -71,7 +71,7 @@ public class PlayerRescue : MonoBehaviour
             }
             else
             {
-                if (temp._Team == _Player._Team)
+                if (otherPlayer._Team == _Player._Team)
                 {
                     for (int i = 0; i < _EnemyList.Count; i++)
                     {
@@ -82,7 +82,7 @@ public class PlayerRescue : MonoBehaviour
                             _EnemyList.Remove(_EnemyList[i]);
                         }
                     }
-                    if (_EnemyList.Count <= 0 && !temp._PlayerState._IsDie)
+                    if (_EnemyList.Count <= 0 && !otherPlayer._PlayerState._IsDie)
                     {
                         // Rises once per physics step that an ally stays in range with no enemies
                         // near.
@@ -90,9 +90,9 @@ public class PlayerRescue : MonoBehaviour
                         SendRescueCount(_RescueCount);
                     }
                 }
-                else if (!_EnemyList.Contains(temp) && !temp._PlayerState._IsDie)
+                else if (!_EnemyList.Contains(otherPlayer) && !otherPlayer._PlayerState._IsDie)
                 {
-                    _EnemyList.Add(temp);
+                    _EnemyList.Add(otherPlayer);
                 }
 
             }

@@ -242,18 +242,18 @@ public class SkillArea : MonoBehaviour
             GameMainPanelManager._Instance._IndexConform = 0;
             return _Player.transform.position;
         }
-        int ir = int.Parse(tmplist[1]);
+        int headIndex = int.Parse(tmplist[1]);
 
-        if (tmplist[0] == "FH" && ir < BattleManager._Instance._FriendList.Count)
+        if (tmplist[0] == "FH" && headIndex < BattleManager._Instance._FriendList.Count)
         {
             // _IndexConform records the target kind: 1 for a friend, 2 for an enemy, 0 for none.
             GameMainPanelManager._Instance._IndexConform = 1;
-            vec = BattleManager._Instance._FriendList[ir].transform.position;
+            vec = BattleManager._Instance._FriendList[headIndex].transform.position;
         }
-        else if (tmplist[0] == "EH" && ir < BattleManager._Instance._EnemyList.Count)
+        else if (tmplist[0] == "EH" && headIndex < BattleManager._Instance._EnemyList.Count)
         {
             GameMainPanelManager._Instance._IndexConform = 2;
-            vec = BattleManager._Instance._EnemyList[ir].transform.position;
+            vec = BattleManager._Instance._EnemyList[headIndex].transform.position;
         }
         else
         {

@@ -194,9 +194,9 @@ public class SoloBattleManager : MonoBehaviour
         }
     }
 
-    public void SendGunFire(int num)
+    public void SendGunFire(int gunCount)
     {
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < gunCount; i++)
         {
             CreateFireGun();
         }
@@ -219,11 +219,11 @@ public class SoloBattleManager : MonoBehaviour
         position.y = -0.9f;
         position.z = randomZ;
 
-        GameObject gameObject = PrefableManager._Instance.LoadPrefabsFireGun("Turret");
-        GameObject temp = ObjectPool.GetInstance().SwpanObject(gameObject, position, Quaternion.Euler(eulers));
+        GameObject turretPrefab = PrefableManager._Instance.LoadPrefabsFireGun("Turret");
+        GameObject turret = ObjectPool.GetInstance().SwpanObject(turretPrefab, position, Quaternion.Euler(eulers));
         // fireName starts at 10 and rises per turret, so each spawned turret gets a distinct name
         // (gun_10, gun_11, …) within this manager's life.
-        temp.name = "gun_" + fireName;
+        turret.name = "gun_" + fireName;
         fireName++;
     }
 
@@ -255,29 +255,29 @@ public class SoloBattleManager : MonoBehaviour
 
     public void CreateRole(Vector3 pos, string weapon, string hair, string hat, string face, string skin, string backacc, string overheadacc)
     {
-        GameObject objs = PrefableManager._Instance.LoadPrefabsPlayer("PlayerManger");
-        GameObject temp = (GameObject)Object.Instantiate(objs, pos, Quaternion.identity);
+        GameObject playerPrefab = PrefableManager._Instance.LoadPrefabsPlayer("PlayerManger");
+        GameObject roleObj = Object.Instantiate(playerPrefab, pos, Quaternion.identity);
         // The weapon argument is ignored here, and CreateSkin always receives "Empty_Weapon".
-        CreateSkin(temp, "Empty_Weapon", hair, hat, face, skin, backacc, overheadacc);
+        CreateSkin(roleObj, "Empty_Weapon", hair, hat, face, skin, backacc, overheadacc);
 
-        GameMag._Instant._RoleObj = temp;
+        GameMag._Instant._RoleObj = roleObj;
         // Solo mode always puts the player on team 1, stored as a string in GameMag and as an int
         // on Player.
         GameMag._Instant._Team = 1.ToString();
-        temp.name = GameMag._Instant._Id;
+        roleObj.name = GameMag._Instant._Id;
 
-        Player _temp = temp.GetComponent<Player>();
-        _temp._CtrlType = Player.CtrlType.playerRo;
-        _temp._Id = GameMag._Instant._Id;
-        _temp._Team = 1;
-        _temp._NickName = GameMag._Instant._NickName;
-        _temp._Item = ObjectsList._Instance.SoloBattleUseItem;
-        _temp._IsOwner = 1;
+        Player player = roleObj.GetComponent<Player>();
+        player._CtrlType = Player.CtrlType.playerRo;
+        player._Id = GameMag._Instant._Id;
+        player._Team = 1;
+        player._NickName = GameMag._Instant._NickName;
+        player._Item = ObjectsList._Instance.SoloBattleUseItem;
+        player._IsOwner = 1;
         // SetAttribute runs after all fields above are assigned, including _Item.
-        _temp.SetAttribute();
+        player.SetAttribute();
 
         CamerManager _camerManager = Camera.main.gameObject.GetComponent<CamerManager>();
-        _camerManager.SetTarget(_temp.gameObject);
+        _camerManager.SetTarget(player.gameObject);
     }
 
     public static void CreateSkin(GameObject obj, string weapon, string hair, string hat, string face, string skin, string backacc, string overheadacc)
@@ -322,7 +322,7 @@ public class SoloBattleManager : MonoBehaviour
 
     private void CreateGloves()
     {
-        Vector3 vector3 = Vector3.zero;
+        Vector3 glovePos = Vector3.zero;
 
         double distanceNumber = 0;
 
@@ -331,12 +331,12 @@ public class SoloBattleManager : MonoBehaviour
         // retried.
         do
         {
-            vector3.x = Sys.GetIntNum(-40, 40);
-            vector3.z = Sys.GetIntNum(-40, 40);
-            distanceNumber = System.Math.Sqrt((vector3.x * vector3.x) + (vector3.z * vector3.z));
+            glovePos.x = Sys.GetIntNum(-40, 40);
+            glovePos.z = Sys.GetIntNum(-40, 40);
+            distanceNumber = System.Math.Sqrt((glovePos.x * glovePos.x) + (glovePos.z * glovePos.z));
         } while (distanceNumber >= 40 || distanceNumber <= 30);
 
-        Object.Instantiate(PrefableManager._Instance.LoadPrefabsItem("TItem_1"), vector3, Quaternion.Euler(0, 0, -90));
+        Object.Instantiate(PrefableManager._Instance.LoadPrefabsItem("TItem_1"), glovePos, Quaternion.Euler(0, 0, -90));
 
         TipManager._Instance.ShowTipDown("响指手套已出现！！！！\n使用后弹幕随机减少一半。");
     }
