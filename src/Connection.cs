@@ -156,10 +156,10 @@ public class Connection
             Debug.LogError("[客户端还没有连接，无法发送数据]");
             return true;
         }
-        byte[] b = protocol.Encode();
+        byte[] body = protocol.Encode();
         // The prefix counts only the body, not its own 4 bytes, matching ProcessData.
-        byte[] length = BitConverter.GetBytes(b.Length);
-        byte[] sendbuff = length.Concat(b).ToArray();
+        byte[] length = BitConverter.GetBytes(body.Length);
+        byte[] sendbuff = length.Concat(body).ToArray();
         _Socket.Send(sendbuff);
         return true;
     }
@@ -202,12 +202,12 @@ public class Connection
                 _LastTickTime = Sys.GetTimeStamp();
             }
             long timeNow = Sys.GetTimeStamp();
-            float k = timeNow - _LastTickTime;//当前时间减去上一次发送心跳的时间
+            float sinceLastTick = timeNow - _LastTickTime;//当前时间减去上一次发送心跳的时间
             // Compared in Sys.GetTimeStamp units against 20. This fires only if the heartbeat
             // timer has stopped refreshing _LastTickTime.
             if (timeNow - _LastTickTime > _HeartBeatTime)
             {
-                Debug.LogError("timeNow :" + timeNow + "_LastTickTime: " + _LastTickTime + "差值：" + k);
+                Debug.LogError("timeNow :" + timeNow + "_LastTickTime: " + _LastTickTime + "差值：" + sinceLastTick);
                 // Stop heartbeats before logging out.
                 _Time.Stop();
                 ProtocolBase protocol= NetMgr.GetHeatBeatProtocol();

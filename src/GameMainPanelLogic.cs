@@ -100,8 +100,7 @@ public class GameMainPanelLogic : MonoBehaviour
     public int GetTimeSecond()
     {
         // Whole seconds only; millisecond is left out.
-        var spendTime = hour * 3600 + minute * 60 + second;
-        return spendTime;
+        return hour * 3600 + minute * 60 + second;
     }
 
     public void EndTimer()
@@ -345,12 +344,12 @@ public class GameMainPanelLogic : MonoBehaviour
             prop.y = Screen.height / 1080f;
         if (Screen.width <= 1080)
             prop.x = Screen.width / 1080f;
-        var prop2 = prop.x * prop.y;
-        var posLocal = gButton.LocalToGlobal(Vector2.zero);
+        var combinedProp = prop.x * prop.y;
+        var screenPos = gButton.LocalToGlobal(Vector2.zero);
         // FairyGUI's y runs downward while screen space runs upward, so it is flipped.
-        posLocal.y = Screen.height - posLocal.y;
-        var pos = new Vector2(gButton.width / 2, -gButton.height / 2) * prop2;
-        skillJoy.transform.position = posLocal + pos;
+        screenPos.y = Screen.height - screenPos.y;
+        var pos = new Vector2(gButton.width / 2, -gButton.height / 2) * combinedProp;
+        skillJoy.transform.position = screenPos + pos;
     }
 
     public void Set1VS1Icon(GLabel self, GLabel enemy, Player selfplayer, Player enemyplayer)

@@ -21,14 +21,14 @@ public class LogoPanel : MonoBehaviour
 		_This = GetComponent<UIPanel>().ui;
 		//交叉显示logo
 		_FadeInOut = _This.GetTransition("FadeInOut");
-		StartCoroutine(ShowVersionIE());
+		StartCoroutine(EnterLoginIE());
 	}
 
 	/// <summary>
 	/// 进入登录界面
 	/// </summary>
 	/// <returns></returns>
-	public IEnumerator ShowVersionIE()
+	public IEnumerator EnterLoginIE()
 	{
 		yield return new WaitUntil(()=>!_FadeInOut.playing);
 		_This = null;

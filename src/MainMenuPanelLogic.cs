@@ -123,7 +123,7 @@ public class MainMenuPanelLogic : MonoBehaviour
         ProtocolBytes protocol = (ProtocolBytes)protocolBase;
         int start = 0;
         // Fields are read in order; start advances past each one.
-        string Ptencode = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int valid = protocol.GetInt(start, ref start);
         // -1 means the name is taken; any other value accepts it and grants 3000 starting coins.
         if (valid==-1)

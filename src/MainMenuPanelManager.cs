@@ -69,13 +69,13 @@ public class MainMenuPanelManager : MonoBehaviour
         _Logic.OnClickItem(eventContext, _View._ModeList);
     }
 
-    private void OnClickMainBtn(int j)
+    private void OnClickMainBtn(int btnIndex)
     {
         // The friend and options panels are closed before any choice, so only the chosen one stays
         // open; case 0 just closes both.
         OnClickFriend(false);
         OnClickOptions(false);
-        switch (j)
+        switch (btnIndex)
         {
             case 0:
                 break;

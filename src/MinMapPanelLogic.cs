@@ -12,8 +12,8 @@ public class MinMapPanelLogic : MonoBehaviour
     {
         // The loader is set to a fixed 317x317 before the texture is assigned.
         minMapLoder.SetSize(317, 317);
-        var sprite = Resources.Load("Textures/MinMap/MinMapTexture", typeof(Texture)) as Texture;
-        minMapLoder.texture = new NTexture(sprite);
+        var texture = Resources.Load("Textures/MinMap/MinMapTexture", typeof(Texture)) as Texture;
+        minMapLoder.texture = new NTexture(texture);
     }
 
     //设置友方小地图头像

@@ -219,11 +219,11 @@ public class RoomPanelLogic : MonoBehaviour
     }
     public void OnClickItem(EventContext eventContext, GList gList)
     {
-        GObject temp = (GObject)eventContext.data;
-        int idx = gList.GetChildIndex(temp);
+        GObject item = (GObject)eventContext.data;
+        int idx = gList.GetChildIndex(item);
         int listItemIndex = gList.ChildIndexToItemIndex(idx);
         _WeaponIndex = listItemIndex;
-        DoScrollStep(gList, temp);
+        DoScrollStep(gList, item);
     }
     public void DoSpecialEffect(GList gList, GButton gLoader, GLabel gLabel)
     {
@@ -333,8 +333,7 @@ public class RoomPanelLogic : MonoBehaviour
         {
             Destroy(_PlayerOptions._PlayerParts._Weapon.gameObject);
         }
-        string type = ObjectsList._Instance.ChangeWeapon(_WeaponIndex, _PlayerOptions);
-        _WeaponType = type;
+        _WeaponType = ObjectsList._Instance.ChangeWeapon(_WeaponIndex, _PlayerOptions);
         _PlayerOptions.GetComponent<ChangeAni>().ChangeIdle();
     }
     void ChangeSkin(int index)
@@ -533,8 +532,7 @@ public class RoomPanelLogic : MonoBehaviour
         _time = _time - (_sec * 1000);
         //毫秒
         int _msec = _time / 10;
-        int[] _times = new int[4] { _hour, _min, _sec, _msec };
-        return _times;
+        return new int[4] { _hour, _min, _sec, _msec };
     }
     public void OnClickSureEnterRoom()
     {
@@ -584,12 +582,12 @@ public class RoomPanelLogic : MonoBehaviour
         ProtocolBytes proto = (ProtocolBytes)protocol;
         int start = 0;
         string protoName = proto.GetString(start, ref start);
-        int num = proto.GetInt(start, ref start);
+        int roomCount = proto.GetInt(start, ref start);
         // With no rooms listed, a room is created. Otherwise each entry (index, player count) is
         // tried in order. The loop stops at the first join request, and a room is created only if
         // no join was requested for this list.
         IsEnterRoom = false;
-        if (num == 0)
+        if (roomCount == 0)
         {
             ProtocolBytes proS = new ProtocolBytes();
             proS.AddString("CreateRoom");
@@ -612,7 +610,7 @@ public class RoomPanelLogic : MonoBehaviour
         }
         else
         {
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < roomCount; i++)
             {
                 int index = proto.GetInt(start, ref start);
                 int numofp = proto.GetInt(start, ref start);
@@ -774,19 +772,19 @@ public class RoomPanelLogic : MonoBehaviour
             // slot indexes 3 and up.
             _UserDataList.Add(name, roleData);
         }
-        int a = 0;
-        int b = 0;
+        int ownSlot = 0;
+        int otherSlot = 0;
         foreach (KeyValuePair<string, RoleData> item in _UserDataList)
         {
             if (item.Value._Team == 1)
             {
-                ClientEvent.SendMsg("SetInfo", new Msg("Own", a, item.Value._UserName));
-                a++;
+                ClientEvent.SendMsg("SetInfo", new Msg("Own", ownSlot, item.Value._UserName));
+                ownSlot++;
             }
             else if (item.Value._Team == 2)
             {
-                ClientEvent.SendMsg("SetInfo", new Msg("Other", b, item.Value._UserName));
-                b++;
+                ClientEvent.SendMsg("SetInfo", new Msg("Other", otherSlot, item.Value._UserName));
+                otherSlot++;
             }
         }
         // The two-player modes start by themselves once the room has 2 members. The mode code

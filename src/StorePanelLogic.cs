@@ -387,7 +387,7 @@ public class StorePanelLogic : MonoBehaviour
         // Reply layout: a string first, then an int result code, where 0 means success.
         ProtocolBytes protocol= (ProtocolBytes)protocolBase;
         int start = 0;
-        string str = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int backcode = protocol.GetInt(start, ref start);
         if (backcode == 0)
         {
@@ -416,7 +416,7 @@ public class StorePanelLogic : MonoBehaviour
     {
         ProtocolBytes protocol = (ProtocolBytes)protocolBase;
         int start = 0;
-        string str = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int backcode = protocol.GetInt(start, ref start);
         if(backcode==0)
         {
@@ -440,7 +440,7 @@ public class StorePanelLogic : MonoBehaviour
     {
         ProtocolBytes protocol = (ProtocolBytes)protocolBase;
         int start = 0;
-        string str = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int backcode = protocol.GetInt(start, ref start);
         if (backcode==0)
         {
@@ -464,7 +464,7 @@ public class StorePanelLogic : MonoBehaviour
     {
         ProtocolBytes protocol = (ProtocolBytes)protocolBase;
         int start = 0;
-        string str = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int backcode = protocol.GetInt(start, ref start);
         if (backcode == 0)
         {
@@ -488,7 +488,7 @@ public class StorePanelLogic : MonoBehaviour
     {
         ProtocolBytes protocol = (ProtocolBytes)protocolBase;
         int start = 0;
-        string str = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int backcode = protocol.GetInt(start, ref start);
         if (backcode == 0)
         {
@@ -512,7 +512,7 @@ public class StorePanelLogic : MonoBehaviour
     {
         ProtocolBytes protocol = (ProtocolBytes)protocolBase;
         int start = 0;
-        string str = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int backcode = protocol.GetInt(start, ref start);
         if (backcode == 0)
         {
@@ -537,7 +537,7 @@ public class StorePanelLogic : MonoBehaviour
     {
         ProtocolBytes protocol = (ProtocolBytes)protocolBase;
         int start = 0;
-        string str = protocol.GetString(start, ref start);
+        string protoName = protocol.GetString(start, ref start);
         int backcode = protocol.GetInt(start, ref start);
         if (backcode == 0)
         {

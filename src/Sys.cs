@@ -95,28 +95,28 @@ public class Sys : MonoBehaviour
     }
 
 
-    public void StartShowHidPlayer(float time, SkinnedMeshRenderer BoxColliderClick)
+    public void StartShowHidPlayer(float time, SkinnedMeshRenderer skinRenderer)
     {
-        StartCoroutine(ShowHidPlayer(time, BoxColliderClick));
+        StartCoroutine(ShowHidPlayer(time, skinRenderer));
     }
 
     /// <summary>
     /// shake only ever holds one frame's deltaTime, so with frames shorter than half a second the
     /// renderer is disabled during the wait. After time seconds it is always re-enabled.
     /// </summary>
-    IEnumerator ShowHidPlayer(float time, SkinnedMeshRenderer BoxColliderClick)
+    IEnumerator ShowHidPlayer(float time, SkinnedMeshRenderer skinRenderer)
     {
         float shake = 0;
         shake += Time.deltaTime;
         if (shake % 1.0f > 0.5f)
         {
-            BoxColliderClick.enabled = true;
+            skinRenderer.enabled = true;
 
         }
         else
-            BoxColliderClick.enabled = false;
+            skinRenderer.enabled = false;
         yield return new WaitForSeconds(time);
-        BoxColliderClick.enabled = true;
+        skinRenderer.enabled = true;
     }
 
     public void StartShowHidWeapon(float time, GameObject gameObject)
@@ -131,16 +131,16 @@ public class Sys : MonoBehaviour
     IEnumerator ShowHideWeapon(float time, GameObject game)
     {
         float shake = 0;
-        MeshRenderer BoxColliderClick = game.GetComponent<MeshRenderer>();
+        MeshRenderer meshRenderer = game.GetComponent<MeshRenderer>();
         shake += Time.deltaTime;
         if (shake % 1.0f > 0.5f)
         {
-            BoxColliderClick.enabled = true;
+            meshRenderer.enabled = true;
         }
         else
-            BoxColliderClick.enabled = false;
+            meshRenderer.enabled = false;
         yield return new WaitForSeconds(time);
-        BoxColliderClick.enabled = true;
+        meshRenderer.enabled = true;
     }
 
     /// <summary>
@@ -614,20 +614,20 @@ public class Sys : MonoBehaviour
         XmlDocument doc = new XmlDocument();
         // A null resolver means references in the document to external resources are not fetched.
         doc.XmlResolver = null;
-        TextAsset jsonFile = (TextAsset)Resources.Load("SkillDescription", typeof(TextAsset));
-        doc.LoadXml(jsonFile.text);
-        XmlNodeList user_list = doc.SelectSingleNode("skills").ChildNodes;
+        TextAsset xmlFile = (TextAsset)Resources.Load("SkillDescription", typeof(TextAsset));
+        doc.LoadXml(xmlFile.text);
+        XmlNodeList skillNodes = doc.SelectSingleNode("skills").ChildNodes;
         // Every child of <skills> must be an element. A comment or text node there fails the cast
         // to XmlElement.
-        foreach (XmlElement xe in user_list)
+        foreach (XmlElement xe in skillNodes)
         {
             if (xe.GetAttribute("type") == type)
             {
-                foreach (XmlElement id in xe)
+                foreach (XmlElement levelElement in xe)
                 {
-                    if (id.GetAttribute("level") == level)
+                    if (levelElement.GetAttribute("level") == level)
                     {
-                        return id.InnerText.ToString();
+                        return levelElement.InnerText.ToString();
                     }
                 }
             }

@@ -4,14 +4,14 @@ using UnityEngine;
 public class TextTest : MonoBehaviour {
 
     private float shake;
-    SkinnedMeshRenderer BoxColliderClick;
+    SkinnedMeshRenderer skinRenderer;
 
 
 
     // Use this for initialization
     void Start () {
 
-        BoxColliderClick = this.gameObject.GetComponent<SkinnedMeshRenderer>();
+        skinRenderer = this.gameObject.GetComponent<SkinnedMeshRenderer>();
     }
 	
 	// Update is called once per frame
@@ -22,11 +22,11 @@ public class TextTest : MonoBehaviour {
         shake = shake + Time.deltaTime;
         if ((shake % 1) > 0.5f)
         {
-            BoxColliderClick.enabled = true;
+            skinRenderer.enabled = true;
         }
         else
         {
-            BoxColliderClick.enabled = false;
+            skinRenderer.enabled = false;
         }
 	}
 }
